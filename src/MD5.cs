@@ -1,0 +1,36 @@
+using UnityEngine; 
+using System;
+using System.Text;
+using System.Security.Cryptography;
+
+public class MD5 : ScriptableObject
+{
+    public static string CreateMD5Hash(string input) 
+    {
+        MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+
+        //compute hash from the bytes of text
+        byte[] b = System.Text.Encoding.UTF8.GetBytes(input);
+        b = md5.ComputeHash(b);
+        StringBuilder sb = new StringBuilder();
+ 
+        // Each byte becomes two hex digits, so the 16-byte hash gives 32 characters.
+        foreach (byte anS in b)
+        {
+            sb.Append(anS.ToString("x2").ToLower());
+        }
+        string hash = sb.ToString();
+
+        return hash;
+    }
+
+    /// <summary>
+    /// Seconds and the date are left out, so inputs recur. For example, 14:05 and 7 ms hashes
+    /// "14.5.7".
+    /// </summary>
+    public static string CreateMD5HashFromTime()
+    {
+        DateTime time = DateTime.Now;
+        return CreateMD5Hash(time.Hour + "." + time.Minute + "." + time.Millisecond);
+    }
+}

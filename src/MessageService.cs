@@ -1,0 +1,89 @@
+using UnityEngine;
+
+/// <summary>
+/// Static helpers that toggle in-game input, pebble attacks and sound across every matching object
+/// in the loaded scene.
+/// </summary>
+public static class MessageService
+{
+	/// <summary>
+	/// Sets state of in game gui buttons
+	/// </summary>
+	/// <param name="enabled">If set to <c>true</c> enabled.</param>
+	public static void SetInGameButtonsEnabled(bool enabled){
+		// Only objects tagged "AttackClick" are touched; their colliders are toggled rather than
+		// deactivating the objects, so they stay visible.
+		UnityEngine.GameObject[] settingsObjects = UnityEngine.GameObject.FindGameObjectsWithTag("AttackClick");
+		foreach(UnityEngine.GameObject settingsObject in settingsObjects){
+			UnityEngine.Collider c  = settingsObject.GetComponent<UnityEngine.Collider>();
+			// Tagged objects without a collider are skipped.
+			if(c != null){
+				c.enabled = enabled;
+			}
+		}
+	}
+	/// <summary>
+	/// Sets state of pebble attack
+	/// </summary>
+	/// <param name="enabled">If set to <c>true</c> enabled.</param>
+	public static void SetPebbleAttackEnabled(bool enabled){
+		// FindObjectsOfType returns active objects only, so pebbles activated later keep whatever
+		// attackEnabled they start with.
+		PebbleWaitingToAttackState[] pebbleStates = (UnityEngine.Object.FindObjectsOfType(typeof(PebbleWaitingToAttackState)) as PebbleWaitingToAttackState[]);
+		foreach(PebbleWaitingToAttackState pebbleState in pebbleStates){
+			pebbleState.attackEnabled = enabled;
+		}
+	}
+	/// <summary>
+	/// Sets state of in game sound
+	/// </summary>
+	/// <param name="enabled">If set to <c>true</c> enabled.</param>
+	public static void SetInGameSoundEnabled(bool enabled){
+		// Mute rolling pebbles
+		foreach(PebbleRollingState element in UnityEngine.Object.FindSceneObjectsOfType(typeof(PebbleRollingState)) as PebbleRollingState[]){
+			// Volume is forced to exactly 1 or 0, so any other volume set elsewhere on these
+			// sources is lost on every toggle.
+			element.audio.volume = (enabled ? 1.0f : 0.0f);
+		}
+
+		// The same enabled flag is passed straight to SetChannelMuted for every channel; these
+		// calls are not inverted.
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterLaugh,enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk,enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleTalk,enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.StartRolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleCollision, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.StartRolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleCollision_OtherPebble, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.ProjectileBreak, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.AttachmentBlowOff, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Explosion, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.LaunchSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.DescendSound,enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.BoingSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.TaftSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.SpeedFlowerBoostSound, enabled); // speed boost
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Pickup, enabled);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterKilled, enabled); // monster death
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Explosion, enabled); // explosion
+
+		// Mute emitters
+		foreach(SpeedFlower element in UnityEngine.Object.FindSceneObjectsOfType(typeof(SpeedFlower)) as SpeedFlower[]){
+			element.SetAudioEnabled(enabled);
+		}
+		foreach(SpeedFlowerVariate element in UnityEngine.Object.FindSceneObjectsOfType(typeof(SpeedFlowerVariate)) as SpeedFlowerVariate[]){
+			element.SetAudioEnabled(enabled);
+		}
+		foreach(GejserWater element in UnityEngine.Object.FindSceneObjectsOfType(typeof(GejserWater)) as GejserWater[]){
+			element.SetSoundEnabled(enabled);
+		}
+		foreach(Pipes element in UnityEngine.Object.FindSceneObjectsOfType(typeof(Pipes)) as Pipes[]){
+			element.SetSoundEnabled(enabled);
+		}
+		// Fans are handled like rolling pebbles, by writing the AudioSource volume directly.
+		foreach(Fan element in UnityEngine.Object.FindSceneObjectsOfType(typeof(Fan)) as Fan[]){
+			element.audio.volume = (enabled ? 1.0f : 0.0f);
+		}
+	}
+}

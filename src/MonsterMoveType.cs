@@ -1,0 +1,9 @@
+/// <summary>
+/// How a monster travels.
+/// </summary>
+public enum MonsterMoveType
+{
+    Fly,
+    Walk,
+    Hoover
+}

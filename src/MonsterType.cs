@@ -1,0 +1,9 @@
+/// <summary>
+/// Monster rank.
+/// </summary>
+public enum MonsterType 
+{
+    Normal,
+    Prince,
+    King
+}

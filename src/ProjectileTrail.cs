@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ProjectileTrail : MonoBehaviour {
+	bool releaseProjectile = false;
+	TrailRenderer trailRenderer;
+	float releaseTime = 0.0f;
+	void Start () {
+		trailRenderer = GetComponent<TrailRenderer>();
+	}
+	
+	void Update () {
+		
+		if(releaseProjectile)
+		{
+			releaseTime += Time.deltaTime;
+			// The trail object is destroyed 3 seconds after release, so trails outlive their
+			// projectile briefly.
+			if(releaseTime > 3.0f)
+				Destroy(gameObject);
+		}
+	}
+	
+	public void Release()
+	{
+		releaseProjectile = true;
+		trailRenderer.enabled = false;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Categories of ticket.
+/// </summary>
+public enum TicketType
+{
+    Attachment,
+    Hoovering,
+    Moving
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+public partial class TweenPath : MonoBehaviour, IPathInterpolator {
+	/// <summary>
+	/// Child order sets path order, and the points are world positions.
+	/// </summary>
+	public Vector3[] Points {
+		get {
+			Vector3[] points = new Vector3[transform.GetChildCount()];
+			for(int i = 0; i < transform.GetChildCount(); i++)
+				points[i] = transform.GetChild(i).position;
+			
+			return points;
+		}
+	}
+	
+	public void ZeroFirstLocalPosition(){
+		Transform platform_1 = transform.GetChild(0);
+		if(platform_1!=null)
+			platform_1.localPosition = Vector3.zero;
+	}
+	
+	void OnDrawGizmos(){
+		iTween.DrawPath(Points);	
+	}
+    public Vector3 GetPointAtTime(float t)
+    {
+        // t spans the whole chain of children, so reordering them reshapes the path.
+        Transform[] nodes = new Transform[transform.GetChildCount()];
+        for (int i = 0; i < transform.GetChildCount(); i++)
+            nodes[i] = transform.GetChild(i);
+        
+        return iTween.PointOnPath(nodes, t);
+    }
+    public Vector3 GetNormalAtTime(float t)
+    {
+        // Always world up, whatever t.
+        return Vector3.up;
+    }
+}
+
+public class TweenPathGround : TweenPath, IPathInterpolator
+{
+}
