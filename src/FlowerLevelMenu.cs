@@ -102,7 +102,7 @@ public class FlowerLevelMenu : MonoBehaviour {
 			FlowerLevelItem item = uiButton.transform.parent.parent.GetComponent<FlowerLevelItem>();
 			int value = item.GetLevelId();
 			if (TicketVO.IsTicketUnlocked(value)) {
-				GameSave.Instance.SetCurrentLevel(null);
+				GameSave.Instance.SetCurrentLevel((LevelVO)null);
 				PersistantGameData.Instance.SetValue(MenuController.InitialPanelKey, MenuController.FlowerParkPanelName);
 				PersistantGameData.Instance.SetValue(Loading.loadingKey, "funpark_" + value);
 				// Loading scene reads the funpark key set just above, so the values must be stored

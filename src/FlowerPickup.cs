@@ -38,7 +38,7 @@ public class FlowerPickup : MonoBehaviour
 		}
 
 		// Scores even without a manager, because scoring comes before the manager check.
-		ScoreManager.Instance.AddScore(transform.position, isSpecial ? ScoreManager.PointType.FlowerSpecial : ScoreManager.PointType.Flower, 0, 1, 0.6f);
+		ScoreManager.Instance.AddScore(transform.position, isSpecial ? ScoreManager.PointType.SpecialFlower : ScoreManager.PointType.NormalFlower, 0, 1, 0.6f);
 
 		if(flowerManager != null)
 		{

@@ -232,7 +232,7 @@ public class HUD : MonoBehaviour
     {
 		Level level = FindObjectOfType(typeof(Level)) as Level;
 		
-		if (level != null && level.type == LevelType.Game)
+		if (level != null && level.type == LevelType.Normal)
         {
 			MonsterHandler mh = FindObjectOfType(typeof(MonsterHandler)) as MonsterHandler;
 			

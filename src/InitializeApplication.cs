@@ -42,7 +42,7 @@ public class InitializeApplication : MonoBehaviour {
 				continue;
 			}
 			// Buy buttons are dropped in the game app build.
-			if (PublishVersion.appType == PublishVersion.AppType.GameApp && startScreenMainAnimator.popUpAnimations[i].name.Contains("Buy")) {
+			if (PublishVersion.appType == PublishVersion.VERSION.GAME && startScreenMainAnimator.popUpAnimations[i].name.Contains("Buy")) {
 				Destroy(startScreenMainAnimator.popUpAnimations[i]);
 				startScreenMainAnimator.popUpAnimations.RemoveAt(i);
 			} else if (startScreenMainAnimator.popUpAnimations[i] == null) {

@@ -8,9 +8,9 @@ using System.Collections.Generic;
 public class Level : MonoBehaviour 
 {
 	public LevelType type = LevelType.Normal;
-    public EnvironmentType environment =  EnvironmentType.Normal;
+    public EnvironmentType environment =  EnvironmentType.Forest;
     public IWinCondition winCondition;
-    public WorldName worldName = WorldName.World01;
+    public WorldName worldName = WorldName.Forest;
 	public SpawnPoint[] SpawnPoints
 	{
 		get { return GetComponentsInChildren<SpawnPoint>(); }

@@ -36,7 +36,7 @@ public class LooseScreen : MonoBehaviour
 		
 		hud.ingamePauseButton(false);
 		
-		if(level.type == Level.LevelType.Normal)
+		if(level.type == LevelType.Normal)
 		{
 			if(monsterHandler != null)
 			{

@@ -56,7 +56,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 			list.scrollList.prefabItems = items;
 		}
 		//We are paid version, remove paid version button and free version buttons from list.
-		else if (PublishVersion.appType == PublishVersion.VERSION.PAID)
+		else if (PublishVersion.appType == PublishVersion.VERSION.GAME)
 		{
 			// PAID keeps source prefabs 0, 1, 2, 4 and 5 and drops 3, so five slots are filled
 			// when at least 6 source prefabs exist.
@@ -324,7 +324,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 	{
 		// PAID looks up the item by world name. FREE uses fixed indexes, and only Forest and Cave
 		// scroll; any other world leaves the scroll position unchanged.
-		if (PublishVersion.appType == PublishVersion.VERSION.PAID)
+		if (PublishVersion.appType == PublishVersion.VERSION.GAME)
 		{
 			// The foreach casts every list item to UIListButton.
 			foreach (UIListButton item in list.Items)

@@ -1,0 +1,146 @@
+// Stand-in for the game engine (UnityEngine): coroutines and the yield instructions they wait on.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class YieldInstruction
+	{
+	}
+
+	public class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float _seconds;
+		public WaitForSeconds(float seconds) { _seconds = seconds; }
+	}
+
+	public class WaitForEndOfFrame : YieldInstruction
+	{
+	}
+
+	public class WaitForFixedUpdate : YieldInstruction
+	{
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal readonly MonoBehaviour _owner;
+		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+		internal string _name;
+		internal bool _done;
+		internal float _resumeAt;
+		internal CoroutineRunner.Phase _phase = CoroutineRunner.Phase.Update;
+		internal Coroutine _waitingFor;
+		internal WWW _waitingForWww;
+
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		{
+			_owner = owner;
+			_name = name;
+			_stack.Push(routine);
+		}
+	}
+
+	internal class CoroutineRunner
+	{
+		internal enum Phase
+		{
+			FixedUpdate,
+			Update,
+			EndOfFrame
+		}
+
+		private readonly List<Coroutine> _running = new List<Coroutine>();
+
+		internal void Clear() { _running.Clear(); }
+
+		internal Coroutine Start(MonoBehaviour owner, IEnumerator routine, string name)
+		{
+			Coroutine co = new Coroutine(owner, routine, name);
+			if (routine == null)
+			{
+				co._done = true;
+				return co;
+			}
+			_running.Add(co);
+			Advance(co);
+			return co;
+		}
+
+		internal void Stop(MonoBehaviour owner, string name)
+		{
+			foreach (Coroutine co in _running.ToArray())
+			{
+				if (co._owner == (Object)owner || ReferenceEquals(co._owner, owner))
+				{
+					if (name == null || co._name == name)
+					{
+						co._done = true;
+						_running.Remove(co);
+					}
+				}
+			}
+		}
+
+		// Names the coroutine that is running now (used by Invoke so CancelInvoke finds it).
+		internal void Rename(MonoBehaviour owner, string name)
+		{
+			for (int i = _running.Count - 1; i >= 0; i--)
+			{
+				if (ReferenceEquals(_running[i]._owner, owner) && _running[i]._name == null)
+				{
+					_running[i]._name = name;
+					return;
+				}
+			}
+		}
+
+		internal void Step(Phase phase)
+		{
+			foreach (Coroutine co in _running.ToArray())
+			{
+				if (co._done || co._phase != phase) continue;
+				if (co._waitingFor != null && !co._waitingFor._done) continue;
+				if (co._waitingForWww != null && !co._waitingForWww.isDone) continue;
+				if (Time.time + 1e-5f < co._resumeAt) continue;
+				Advance(co);
+			}
+		}
+
+		private void Advance(Coroutine co)
+		{
+			co._waitingFor = null;
+			co._waitingForWww = null;
+			co._resumeAt = 0f;
+			co._phase = Phase.Update;
+			while (!co._done)
+			{
+				IEnumerator top = co._stack.Peek();
+				if (!top.MoveNext())
+				{
+					co._stack.Pop();
+					if (co._stack.Count == 0) Finish(co);
+					continue;
+				}
+				object current = top.Current;
+				if (current is IEnumerator)
+				{
+					co._stack.Push((IEnumerator)current);
+					continue;
+				}
+				if (current is WaitForSeconds) co._resumeAt = Time.time + ((WaitForSeconds)current)._seconds;
+				else if (current is WaitForEndOfFrame) co._phase = Phase.EndOfFrame;
+				else if (current is WaitForFixedUpdate) co._phase = Phase.FixedUpdate;
+				else if (current is Coroutine) co._waitingFor = (Coroutine)current;
+				else if (current is WWW) co._waitingForWww = (WWW)current;
+				return;
+			}
+		}
+
+		private void Finish(Coroutine co)
+		{
+			co._done = true;
+			_running.Remove(co);
+		}
+	}
+}

@@ -1,0 +1,255 @@
+// Stand-in for the game engine (UnityEngine): cameras, renderers, audio, animation and the other
+// media components, all without a screen or sound card. Sounds and animations are records with a
+// length: playing one logs a line and lasts that long.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+		public Color color = Color.white;
+	}
+
+	public class Renderer : Component
+	{
+		private Material _material;
+		public bool enabled = true;
+
+		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+
+		// Inside the main camera's view.
+		public bool isVisible
+		{
+			get
+			{
+				Camera cam = Camera.main;
+				if (!enabled || !gameObject.active || cam == null) return false;
+				Vector3 d = transform.position - cam.transform.position;
+				float halfHeight = cam.orthographicSize;
+				float halfWidth = halfHeight * Screen.width / Screen.height;
+				return Math.Abs(d.x) <= halfWidth && Math.Abs(d.y) <= halfHeight;
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+
+	public class TrailRenderer : Renderer
+	{
+		public float time = 1f;
+	}
+
+	public class Mesh : Object
+	{
+	}
+
+	public class MeshFilter : Component
+	{
+		public Mesh sharedMesh;
+		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+	}
+
+	public class ParticleEmitter : Component
+	{
+		public bool emit = true;
+		public void Emit() { }
+		public void ClearParticles() { }
+	}
+
+	public class Camera : Behaviour
+	{
+		// Half the height of the view in world units; the width follows the screen's aspect.
+		public float orthographicSize = 10f;
+
+		public int pixelWidth { get { return Screen.width; } }
+		public int pixelHeight { get { return Screen.height; } }
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (Camera c in Object.FindObjectsOfType(typeof(Camera))) if (c.enabled && c.tag == "MainCamera") return c;
+				return null;
+			}
+		}
+		public static Camera mainCamera { get { return main; } }
+
+		public Vector3 ScreenToWorldPoint(Vector3 p)
+		{
+			float unit = orthographicSize * 2f / Screen.height;
+			Vector3 c = transform.position;
+			return new Vector3(c.x + (p.x - Screen.width / 2f) * unit, c.y + (p.y - Screen.height / 2f) * unit, p.z);
+		}
+	}
+
+	public class AudioClip : Object
+	{
+		public float length = 1f;
+	}
+
+	public class AudioSource : MonoBehaviour
+	{
+		private float _playedAt = -1f;
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+
+		public bool isPlaying
+		{
+			get { return _playedAt >= 0f && clip != null && (loop || Time.realtimeSinceStartup - _playedAt < clip.length); }
+		}
+
+		public void Play()
+		{
+			_playedAt = Time.realtimeSinceStartup;
+			if (clip != null) EngineHost.Write("[audio] " + clip.name + (AudioListener.volume * volume <= 0f || mute ? " (silent)" : string.Empty));
+		}
+		public void Stop() { _playedAt = -1f; }
+		public void Pause() { _playedAt = -1f; }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+		public void PlayOneShot(AudioClip c, float scale)
+		{
+			if (c != null) EngineHost.Write("[audio] " + c.name + (AudioListener.volume * volume * scale <= 0f ? " (silent)" : string.Empty));
+		}
+
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1f); }
+		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume)
+		{
+			if (c != null) EngineHost.Write("[audio] " + c.name + (AudioListener.volume * volume <= 0f ? " (silent)" : string.Empty));
+		}
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1f;
+	}
+
+	public class AnimationEvent
+	{
+		public string functionName;
+		public float time;
+		public float floatParameter;
+		public string stringParameter;
+	}
+
+	public class AnimationClip : Object
+	{
+		internal readonly List<AnimationEvent> _events = new List<AnimationEvent>();
+		public float length = 1f;
+		public void AddEvent(AnimationEvent e) { _events.Add(e); }
+	}
+
+	// Plays its clip over clip.length seconds and sends the clip's events by name on the way.
+	public class Animation : MonoBehaviour
+	{
+		private float _time = -1f;
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+
+		public bool isPlaying { get { return _time >= 0f; } }
+
+		public bool Play()
+		{
+			if (clip == null) return false;
+			_time = 0f;
+			return true;
+		}
+		public bool Play(string name) { return Play(); }
+		public void Stop() { _time = -1f; }
+
+		private void Start()
+		{
+			if (playAutomatically && !isPlaying) Play();
+		}
+
+		private void Update()
+		{
+			if (_time < 0f || clip == null) return;
+			float before = _time;
+			_time += Time.deltaTime;
+			foreach (AnimationEvent e in clip._events.ToArray())
+			{
+				if (e.time > before - 1e-5f && e.time <= _time + 1e-5f && (e.time > before || before == 0f)) SendMessage(e.functionName, SendMessageOptions.DontRequireReceiver);
+			}
+			if (_time >= clip.length) _time = -1f;
+		}
+	}
+
+	public class GUIStyle
+	{
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text = string.Empty;
+		public Material material = new Material();
+	}
+
+	public static class GUI
+	{
+		public static Color color = Color.white;
+	}
+
+	public static class GUILayout
+	{
+		public static string TextArea(string text) { return text; }
+	}
+
+	public static class Gizmos
+	{
+		public static Color color = Color.white;
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+	}
+
+	// An asset bundle: here only the bytes of the file it was read from.
+	public class AssetBundle : Object
+	{
+		public byte[] bytes { get; internal set; }
+		public void Unload(bool unloadAllLoadedObjects) { }
+	}
+
+	// Downloads: only file:// addresses can be read here; anything else answers an error.
+	public class WWW
+	{
+		public string url { get; private set; }
+		public string error { get; private set; }
+		public byte[] bytes { get; private set; }
+		public bool isDone { get { return true; } }
+		public float progress { get { return 1f; } }
+		public string text { get { return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes); } }
+
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (bytes == null) return null;
+				AssetBundle bundle = new AssetBundle();
+				bundle.name = Path.GetFileName(url);
+				bundle.bytes = bytes;
+				return bundle;
+			}
+		}
+
+		public WWW(string url)
+		{
+			this.url = url;
+			if (!url.StartsWith("file://"))
+			{
+				error = "no network: " + url;
+				return;
+			}
+			string path = url.Substring("file://".Length);
+			if (File.Exists(path)) bytes = File.ReadAllBytes(path);
+			else error = "file not found: " + path;
+		}
+	}
+}
