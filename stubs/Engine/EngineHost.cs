@@ -17,8 +17,7 @@ namespace UnityEngine
 		private static readonly List<KeyValuePair<Object, float>> _toDestroy = new List<KeyValuePair<Object, float>>();
 		private static readonly Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
 		private static List<MonoBehaviour> _deferred;
-		private static string _pendingLevel;
-		private static bool _pendingAdditive;
+		private static readonly List<KeyValuePair<string, bool>> _pendingLevels = new List<KeyValuePair<string, bool>>();
 
 		internal static readonly CoroutineRunner Coroutines = new CoroutineRunner();
 
@@ -43,7 +42,7 @@ namespace UnityEngine
 			_toDestroy.Clear();
 			Coroutines.Clear();
 			_deferred = null;
-			_pendingLevel = null;
+			_pendingLevels.Clear();
 			Log.Clear();
 			Quitting = false;
 			Time.Reset();
@@ -333,17 +332,25 @@ namespace UnityEngine
 
 		internal static void RequestLevel(string name, bool additive)
 		{
-			_pendingLevel = name;
-			_pendingAdditive = additive;
+			_pendingLevels.Add(new KeyValuePair<string, bool>(name, additive));
 		}
 
-		internal static bool LevelPending { get { return _pendingLevel != null; } }
+		internal static bool LevelPending { get { return _pendingLevels.Count > 0; } }
+
+		private static void LoadPending()
+		{
+			while (_pendingLevels.Count > 0)
+			{
+				KeyValuePair<string, bool> next = _pendingLevels[0];
+				_pendingLevels.RemoveAt(0);
+				LoadScene(next.Key, next.Value);
+			}
+		}
 
 		// Loads a scene at once: what is not kept is destroyed, then the builder makes the scene's
 		// objects and they all wake together, as a loaded scene does.
 		public static void LoadScene(string name, bool additive)
 		{
-			_pendingLevel = null;
 			if (!additive)
 			{
 				foreach (GameObject go in _objects.ToArray())
@@ -385,7 +392,7 @@ namespace UnityEngine
 
 		private static void Frame()
 		{
-			if (_pendingLevel != null) LoadScene(_pendingLevel, _pendingAdditive);
+			LoadPending();
 			Time.Advance(FrameTime);
 			foreach (MonoBehaviour mb in Behaviours())
 			{
@@ -412,7 +419,7 @@ namespace UnityEngine
 					DestroyNow(pair.Key);
 				}
 			}
-			if (_pendingLevel != null) LoadScene(_pendingLevel, _pendingAdditive);
+			LoadPending();
 		}
 
 		private static List<MonoBehaviour> Behaviours()
