@@ -7,6 +7,7 @@
 //   wait SECONDS let the game run
 //   show         list the active panels and their texts
 //   quit         stop (so does the end of input)
+// An argument names another first scene, e.g. Movie (the world intro, which no script loads).
 using System;
 using UnityEngine;
 
@@ -14,7 +15,7 @@ public static class Program
 {
 	public static void Main(string[] args)
 	{
-		Device.Start("Splash");
+		Device.Start(args.Length > 0 ? args[0] : "Splash");
 		string line;
 		while (!EngineHost.Quitting && (line = Console.ReadLine()) != null)
 		{

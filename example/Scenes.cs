@@ -7,6 +7,14 @@ public static partial class Scenes
 {
 	public const string Movie = "Movie";
 
+	static partial void BuildSplash();
+	static partial void BuildMainMenu();
+	static partial void BuildLoading();
+	static partial void BuildMovie();
+	static partial void BuildInGame(bool funpark);
+	static partial void BuildLevel(string world, int id);
+	static partial void BuildFunpark(int id);
+
 	public static void Build(string name)
 	{
 		Match level = Regex.Match(name, @"^(Forest|Cave|Industry)_(\d+)$");
