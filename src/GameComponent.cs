@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class GameComponent : MonoBehaviour, IGame
 {
@@ -63,13 +64,17 @@ public class GameComponent : MonoBehaviour, IGame
     }
 	
     // Use this for initialization
-    private void Start() 
+    private IEnumerator Start() 
 	{
 		this._stateMachine = new StateMachine();
         // Time.timeScale persists across scene loads, so a level entered while paused would
         // otherwise start frozen.
         Time.timeScale = 1.0f;
-        this._stateMachine.SetState(GetComponent<Play>());
+        // The intro pan comes first and hands over to Play. Its Awake takes the CameraMover from
+        // Camera.mainCamera, so it is added once the camera destroyed in Awake is gone.
+        while (Camera.mainCamera == null || Camera.mainCamera.name != "Camera Main")
+            yield return null;
+        this._stateMachine.SetState(gameObject.AddComponent<CameraPanorama>());
 		// Stores the loaded level's name under CURRENT_LEVEL in persistent game data.
 		PersistantGameData.Instance.SetValue("CURRENT_LEVEL", Application.loadedLevelName);
 

@@ -36,6 +36,25 @@ public partial class TweenPath : MonoBehaviour, IPathInterpolator {
         // Always world up, whatever t.
         return Vector3.up;
     }
+    public Vector3 NearestPosition(Vector3 p)
+    {
+        // Nearest point on the straight segments between the children.
+        Vector3[] points = Points;
+        Vector3 nearest = points[0];
+        for (int i = 1; i < points.Length; i++)
+        {
+            Vector3 d = points[i] - points[i - 1];
+            Vector3 q = points[i - 1] + d * Mathf.Clamp01(Vector3.Dot(p - points[i - 1], d) / d.sqrMagnitude);
+            if ((q - p).sqrMagnitude < (nearest - p).sqrMagnitude)
+                nearest = q;
+        }
+        return nearest;
+    }
+    public float GetWidth(float t)
+    {
+        // The children are bare points, so the path is a line without width.
+        return 0f;
+    }
 }
 
 public class TweenPathGround : TweenPath, IPathInterpolator

@@ -373,6 +373,7 @@ namespace UnityEngine
 			}
 			if (!additive) Application.loadedLevelName = name;
 			foreach (MonoBehaviour mb in woken) Wake(mb);
+			DestroyDue();
 		}
 
 		// ---- the frame loop ----
@@ -411,6 +412,13 @@ namespace UnityEngine
 			Send("LateUpdate");
 			Coroutines.Step(CoroutineRunner.Phase.EndOfFrame);
 			Input.EndFrame();
+			DestroyDue();
+			LoadPending();
+		}
+
+		// Objects destroyed during a frame (or a scene's waking) go at its end.
+		private static void DestroyDue()
+		{
 			foreach (KeyValuePair<Object, float> pair in _toDestroy.ToArray())
 			{
 				if (pair.Value <= Time.time + 1e-5f)
@@ -419,7 +427,6 @@ namespace UnityEngine
 					DestroyNow(pair.Key);
 				}
 			}
-			LoadPending();
 		}
 
 		private static List<MonoBehaviour> Behaviours()
