@@ -50,7 +50,8 @@ public class AutoSpriteControlBase : SpriteBase
 	/// </summary>
 	public void Tap()
 	{
-		if (!controlIsEnabled)
+		// A finger reaches a control through its collider, when it has one.
+		if (!controlIsEnabled || (collider != null && !collider.enabled))
 		{
 			return;
 		}
