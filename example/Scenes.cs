@@ -14,6 +14,8 @@ public static partial class Scenes
 	static partial void BuildInGame(bool funpark);
 	static partial void BuildLevel(string world, int id);
 	static partial void BuildFunpark(int id);
+	// Puts the level gadgets (pipes, fans, geysers, parallax, ...) into a built level.
+	static partial void AddGadgets(string world, int id, UnityEngine.Transform level);
 
 	public static void Build(string name)
 	{
