@@ -39,9 +39,14 @@ public class MovieDriver : MonoBehaviour
          DragScroll dragScroll = currentMovie.objectWithMovie.GetComponentInChildren<DragScroll>();
          if (dragScroll != null)
          {
-            // Loading begins only when the movie's DragScroll reports OnDone; without a DragScroll
-            // nothing continues.
+            // Loading begins when the movie's DragScroll reports OnDone.
             dragScroll.OnDone += AnimationDone;
+         }
+         // A movie played as an animation (MovieObject) goes on to loading at the clip's end.
+         MovieObject movieObject = currentMovie.objectWithMovie.GetComponentInChildren<MovieObject>();
+         if (movieObject != null)
+         {
+            movieObject.StartMovie(AnimationDone);
          }
       }
       else

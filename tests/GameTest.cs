@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.FilePath = _prefs;
 		Application.systemLanguage = SystemLanguage.English;
 		Time.timeScale = 1f;
+		// Each test loads its language afresh, as a new start of the game does.
+		Localization.isReady = false;
 	}
 
 	protected void Start(string scene) { Device.Start(scene); }

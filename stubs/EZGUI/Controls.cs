@@ -173,13 +173,7 @@ public class UIListButton : UIButton, IUIListObject
 	}
 }
 
-public class UIListItem : AutoSpriteControlBase, IUIListObject
+// A list item is a list button: WorldMenu takes the same items as both.
+public class UIListItem : UIListButton
 {
-	private int _index;
-
-	public int Index
-	{
-		get { return _index; }
-		set { _index = value; }
-	}
 }

@@ -60,6 +60,11 @@ public class UIPanelManager : MonoBehaviour
 
 	public void BringIn(UIPanelBase panel)
 	{
+		// The panel already shown stays as it is.
+		if (_currentPanel == panel && panel.gameObject.active)
+		{
+			return;
+		}
 		if (_currentPanel != null && _currentPanel != panel)
 		{
 			_currentPanel.gameObject.SetActiveRecursively(false);

@@ -37,7 +37,11 @@ namespace UnityEngine
 		// Forgets every object and all time and input; for a fresh start (tests).
 		public static void Reset()
 		{
-			foreach (GameObject go in _objects.ToArray()) go._destroyed = true;
+			foreach (GameObject go in _objects.ToArray())
+			{
+				go._destroyed = true;
+				foreach (Component c in go._components) c._destroyed = true;
+			}
 			_objects.Clear();
 			_toDestroy.Clear();
 			Coroutines.Clear();
@@ -291,12 +295,12 @@ namespace UnityEngine
 				{
 					if (f.Name == "_awoken" || f.Name == "_started" || f.Name == "_enabledMessageSent") continue;
 					if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-					f.SetValue(to, Remap(f.GetValue(from), map));
+					f.SetValue(to, Remap(f.GetValue(from), map, f.IsPublic));
 				}
 			}
 		}
 
-		private static object Remap(object value, Dictionary<Object, Object> map)
+		private static object Remap(object value, Dictionary<Object, Object> map, bool serialized)
 		{
 			Object o = value as Object;
 			if (!ReferenceEquals(o, null))
@@ -308,14 +312,22 @@ namespace UnityEngine
 			if (array != null)
 			{
 				Array copy = (Array)array.Clone();
-				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
+				for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map, serialized), i);
 				return copy;
 			}
 			IList list = value as IList;
 			if (list != null && value.GetType().IsGenericType)
 			{
 				IList copy = (IList)Activator.CreateInstance(value.GetType());
-				foreach (object item in list) copy.Add(Remap(item, map));
+				foreach (object item in list) copy.Add(Remap(item, map, serialized));
+				return copy;
+			}
+			// A public field's serializable class (e.g. a list entry) is copied field by field, as the engine serializes it.
+			Type type = value == null ? null : value.GetType();
+			if (serialized && type != null && type.IsClass && type.Assembly != typeof(object).Assembly && type.IsDefined(typeof(SerializableAttribute), false))
+			{
+				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(copy, Remap(f.GetValue(value), map, f.IsPublic));
 				return copy;
 			}
 			return value;

@@ -105,10 +105,11 @@ namespace UnityEngine
 			}
 		}
 
+		// Children first, so an object woken by it finds its children already active.
 		public void SetActiveRecursively(bool state)
 		{
-			active = state;
 			foreach (Transform child in transform._children.ToArray()) child.gameObject.SetActiveRecursively(state);
+			active = state;
 		}
 
 		public bool CompareTag(string t) { return tag == t; }
