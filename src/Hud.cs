@@ -289,6 +289,7 @@ public class HUD : MonoBehaviour
         MessageService.SetInGameSoundEnabled(false);
         // Uses the normal win screen with no ticket and 0 kills.
         StartCoroutine(ShowWinScreen(score, oldHigscore, false, 0));
+        StartCoroutine(ShowWinFunPark());
     }
 
     IEnumerator ShowWinFunPark()

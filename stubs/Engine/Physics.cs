@@ -187,6 +187,8 @@ namespace UnityEngine
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if (ra == null && rb == null) continue;
+					// Layer 31 (LayerType.NO_COLLISION, where the game puts its buttons) meets nothing.
+					if (a.gameObject.layer == 31 || b.gameObject.layer == 31) continue;
 					long key = PairKey(a, b);
 					if (_ignored.Contains(key) || !Overlap(a.bounds, b.bounds)) continue;
 					now[key] = new[] { a, b };
