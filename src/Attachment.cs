@@ -32,7 +32,7 @@ public class Attachment : MonoBehaviour
 		Projectile projectile = GetComponent<Projectile>();
 		if (projectile != null)
 		{
-			foreach (Collider part in FindMonster().GetComponentsInChildren<Collider>())
+			foreach (Collider part in Body.FindMonster(transform).GetComponentsInChildren<Collider>())
 			{
 				projectile.NoHitObjects.Add(part.gameObject);
 			}
@@ -56,7 +56,7 @@ public class Attachment : MonoBehaviour
 		_knockedOff = true;
 		
 		// Found before the part leaves the monster's hierarchy.
-		Monster monster = FindMonster();
+		Monster monster = Body.FindMonster(transform);
 		
 		ScoreManager.Instance.AddScore(transform.position, ScoreManager.PointType.AttachmentHit, chain);
 		
@@ -124,21 +124,5 @@ public class Attachment : MonoBehaviour
 		
 		// A flying part that broke as a Projectile has its collider switched off.
 		collider.enabled = true;
-	}
-	
-	/// <summary>
-	/// The Monster on this object or the nearest one above it.
-	/// </summary>
-	private Monster FindMonster()
-	{
-		for (Transform t = transform; t != null; t = t.parent)
-		{
-			Monster monster = t.GetComponent<Monster>();
-			if (monster != null)
-			{
-				return monster;
-			}
-		}
-		return null;
 	}
 }

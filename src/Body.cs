@@ -11,7 +11,7 @@ public class Body : MonoBehaviour
 	
 	public void ProjectileHit(float damage, Vector3 position, int chain)
 	{
-		Monster monster = FindMonster();
+		Monster monster = FindMonster(transform);
 		if (monster.isKilled)
 		{
 			return;
@@ -34,9 +34,9 @@ public class Body : MonoBehaviour
 	/// <summary>
 	/// The Monster on this object or the nearest one above it.
 	/// </summary>
-	private Monster FindMonster()
+	internal static Monster FindMonster(Transform part)
 	{
-		for (Transform t = transform; t != null; t = t.parent)
+		for (Transform t = part; t != null; t = t.parent)
 		{
 			Monster monster = t.GetComponent<Monster>();
 			if (monster != null)

@@ -6,12 +6,6 @@ using Xunit;
 
 public abstract class ParkTest : GameTest
 {
-	protected ParkTest()
-	{
-		Localization.isReady = false;
-		PublishVersion.appType = PublishVersion.VERSION.FREE;
-	}
-
 	// The fun park as the flower-park menu leaves it: its ticket found, no level selected; a
 	// touch skips the intro pan.
 	protected void Park(int id, params string[] commands)

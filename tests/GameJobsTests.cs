@@ -5,12 +5,6 @@ using Xunit;
 
 public abstract class LevelTest : GameTest
 {
-	protected LevelTest()
-	{
-		Localization.isReady = false;
-		PublishVersion.appType = PublishVersion.VERSION.FREE;
-	}
-
 	// The level as the level menu leaves it: selected, then loaded; a touch skips the intro pan.
 	protected void Play(string level, params string[] commands)
 	{

@@ -15,8 +15,9 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.FilePath = _prefs;
 		Application.systemLanguage = SystemLanguage.English;
 		Time.timeScale = 1f;
-		// Each test loads its language afresh, as a new start of the game does.
+		// Each test loads its language and edition afresh, as a new start of the game does.
 		Localization.isReady = false;
+		PublishVersion.appType = PublishVersion.VERSION.FREE;
 	}
 
 	protected void Start(string scene) { Device.Start(scene); }
