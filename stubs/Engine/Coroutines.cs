@@ -82,19 +82,6 @@ namespace UnityEngine
 			}
 		}
 
-		// Names the coroutine that is running now (used by Invoke so CancelInvoke finds it).
-		internal void Rename(MonoBehaviour owner, string name)
-		{
-			for (int i = _running.Count - 1; i >= 0; i--)
-			{
-				if (ReferenceEquals(_running[i]._owner, owner) && _running[i]._name == null)
-				{
-					_running[i]._name = name;
-					return;
-				}
-			}
-		}
-
 		internal void Step(Phase phase)
 		{
 			foreach (Coroutine co in _running.ToArray())

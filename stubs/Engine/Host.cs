@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float fixedDeltaTime { get; set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get { return time - _levelStart; } }
-		public static int frameCount { get; private set; }
 		private static float _levelStart;
 
 		public static float timeScale
@@ -32,7 +31,6 @@ namespace UnityEngine
 			fixedDeltaTime = deltaTime;
 			time += deltaTime;
 			realtimeSinceStartup += frame;
-			frameCount++;
 		}
 
 		internal static void LevelLoaded() { _levelStart = time; }
@@ -41,7 +39,6 @@ namespace UnityEngine
 		{
 			time = deltaTime = realtimeSinceStartup = _levelStart = 0f;
 			_timeScale = 1f;
-			frameCount = 0;
 		}
 	}
 
@@ -198,7 +195,6 @@ namespace UnityEngine
 		public static void Log(object message) { EngineHost.Write(Convert.ToString(message, CultureInfo.InvariantCulture)); }
 		public static void LogWarning(object message) { EngineHost.Write("[warning] " + message); }
 		public static void LogError(object message) { EngineHost.Write("[error] " + message); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
@@ -237,14 +233,12 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
 		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? string.Empty; Save(); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()

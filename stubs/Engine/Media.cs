@@ -18,7 +18,6 @@ namespace UnityEngine
 		public bool enabled = true;
 
 		public Material material { get { return _material ?? (_material = new Material()); } set { _material = value; } }
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 
 		// Inside the main camera's view.
 		public bool isVisible
@@ -41,7 +40,6 @@ namespace UnityEngine
 
 	public class TrailRenderer : Renderer
 	{
-		public float time = 1f;
 	}
 
 	public class Mesh : Object
@@ -51,14 +49,11 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh;
-		public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
 	}
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
 		public void Emit() { }
-		public void ClearParticles() { }
 	}
 
 	public class Camera : Behaviour
@@ -99,7 +94,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 
 		public bool isPlaying
@@ -110,15 +104,9 @@ namespace UnityEngine
 		public void Play()
 		{
 			_playedAt = Time.realtimeSinceStartup;
-			if (clip != null) EngineHost.Write("[audio] " + clip.name + (AudioListener.volume * volume <= 0f || mute ? " (silent)" : string.Empty));
+			if (clip != null) EngineHost.Write("[audio] " + clip.name + (AudioListener.volume * volume <= 0f ? " (silent)" : string.Empty));
 		}
 		public void Stop() { _playedAt = -1f; }
-		public void Pause() { _playedAt = -1f; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float scale)
-		{
-			if (c != null) EngineHost.Write("[audio] " + c.name + (AudioListener.volume * volume * scale <= 0f ? " (silent)" : string.Empty));
-		}
 
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1f); }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume)
@@ -136,8 +124,6 @@ namespace UnityEngine
 	{
 		public string functionName;
 		public float time;
-		public float floatParameter;
-		public string stringParameter;
 	}
 
 	public class AnimationClip : Object
@@ -162,7 +148,6 @@ namespace UnityEngine
 			_time = 0f;
 			return true;
 		}
-		public bool Play(string name) { return Play(); }
 		public void Stop() { _time = -1f; }
 
 		private void Start()
@@ -190,7 +175,6 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
-		public Material material = new Material();
 	}
 
 	public static class GUI
@@ -207,14 +191,12 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
 	// An asset bundle: here only the bytes of the file it was read from.
 	public class AssetBundle : Object
 	{
 		public byte[] bytes { get; internal set; }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	// Downloads: only file:// addresses can be read here; anything else answers an error.
@@ -224,7 +206,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string text { get { return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes); } }
 
 		public AssetBundle assetBundle

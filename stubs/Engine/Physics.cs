@@ -23,10 +23,8 @@ namespace UnityEngine
 		public bool isKinematic;
 		public bool useGravity = true;
 		public float mass = 1f;
-		public float drag;
 		internal bool _sleeping;
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			_sleeping = false;
@@ -38,14 +36,12 @@ namespace UnityEngine
 				default: velocity += force; break;
 			}
 		}
-		public void AddTorque(Vector3 torque) { AddTorque(torque, ForceMode.Force); }
 		public void AddTorque(Vector3 torque, ForceMode mode)
 		{
 			angularVelocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? torque : torque * Time.fixedDeltaTime;
 		}
 		public void Sleep() { _sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
 		public void WakeUp() { _sleeping = false; }
-		public bool IsSleeping() { return _sleeping; }
 	}
 
 	public class Collider : Component
@@ -100,8 +96,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -132,7 +126,6 @@ namespace UnityEngine
 		}
 
 		public static int NameToLayer(string name) { return Array.IndexOf(_names, name); }
-		public static string LayerToName(int layer) { return _names[layer] ?? string.Empty; }
 	}
 
 	public static class Physics
@@ -149,7 +142,6 @@ namespace UnityEngine
 			return x < y ? (x << 32) ^ (uint)y : (y << 32) ^ (uint)x;
 		}
 
-		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
 		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
 		{
 			if (ignore) _ignored.Add(PairKey(a, b));
@@ -174,7 +166,6 @@ namespace UnityEngine
 			{
 				if (body.isKinematic || body._sleeping || dt <= 0f) continue;
 				if (body.useGravity) body.velocity += gravity * dt;
-				if (body.drag > 0f) body.velocity *= Math.Max(0f, 1f - body.drag * dt);
 				body.transform.position += body.velocity * dt;
 				if (body.angularVelocity.sqrMagnitude > 0f) body.transform.Rotate(body.angularVelocity * Mathf.Rad2Deg * dt, Space.World);
 			}
@@ -223,11 +214,7 @@ namespace UnityEngine
 		private static void Deliver(Collider to, Collider other, string message, bool trigger)
 		{
 			object arg = other;
-			if (!trigger)
-			{
-				Rigidbody r = other.attachedRigidbody;
-				arg = new Collision { collider = other, relativeVelocity = r == null ? Vector3.zero : r.velocity };
-			}
+			if (!trigger) arg = new Collision { collider = other };
 			to.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
@@ -271,22 +258,10 @@ namespace UnityEngine
 			}
 			return found;
 		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance)
-		{
-			return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, layerMask);
-		}
 
 		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float distance)
 		{
-			return SphereCastAll(origin, radius, direction, distance, DefaultRaycastLayers);
-		}
-		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float distance, int layerMask)
-		{
+			int layerMask = DefaultRaycastLayers;
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders())
 			{
