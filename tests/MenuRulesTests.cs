@@ -90,6 +90,23 @@ public class MenuRulesTests : MenuTest
 		Assert.Equal(PublishVersion.VERSION.GAME, PublishVersion.appType);
 	}
 
+	[Fact]
+	public void Store_APaidPurchaseRecordsTheUnlock_AndRestartsAsTheGameEdition()
+	{
+		IABAndroid.purchaseAnswer = IABAndroid.PurchaseAnswer.Succeeded;
+		try
+		{
+			ToMenu("tap Store", "tap btnBuy", "wait 5.1");
+		}
+		finally
+		{
+			IABAndroid.purchaseAnswer = IABAndroid.PurchaseAnswer.Failed;
+		}
+		Assert.Equal(1, PlayerPrefs.GetInt("UNLOCKED_FREEMIUM"));
+		Assert.Equal("GAME", PlayerPrefs.GetString("APP_TYPE"));
+		Assert.Equal("Splash", Application.loadedLevelName);
+	}
+
 	[Theory]
 	[InlineData(0)]
 	[InlineData(1)]
