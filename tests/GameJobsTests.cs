@@ -72,6 +72,9 @@ public class GameJobsTests : LevelTest
 		Run("tap Pebble1Click", "tap Continue", "wait 0.5");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.NotNull(GameObject.Find("Pebble1Click"));
+		Run("key Escape");
+		Assert.Contains("panel Pause:", Shown());
+		Run("tap Continue", "wait 0.2");
 		Run("tap Pebble1Click", "wait 1.5");
 		Assert.NotEqual("0", Text("Score"));
 		Run("tap PauseButton", "tap Replay", "wait 0.1");

@@ -1,6 +1,7 @@
 // Test helper: each test gets a fresh engine, its preferences in a temporary file, and the start's
 // scene builders, and drives the game with the start's own commands.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -13,7 +14,7 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 		EngineHost.Echo = false;
 		PlayerPrefs.FilePath = _prefs;
-		Application.systemLanguage = SystemLanguage.English;
+		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		Time.timeScale = 1f;
 		// Each test loads its language and edition afresh, as a new start of the game does.
 		Localization.isReady = false;

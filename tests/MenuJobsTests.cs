@@ -1,4 +1,5 @@
 // The menu jobs of JOBS.md (1-8, 14-18, 21), one test each, played through the start's commands.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,7 +34,7 @@ public class MenuJobsTests : MenuTest
 	[Fact]
 	public void Start_SavesEditionLanguageAndVersion_ThenATapOpensTheMainMenu()
 	{
-		Application.systemLanguage = SystemLanguage.German;
+		CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
 		ToMenu();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.Equal("FREE", PlayerPrefs.GetString("APP_TYPE"));

@@ -1,5 +1,6 @@
 // Rules and error paths the menu jobs rest on: editions, languages, locks, stored unlocks, the
 // intro movie's ends, the loading overlay and screen sizes.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -31,14 +32,14 @@ public class MenuRulesTests : MenuTest
 	}
 
 	[Theory]
-	[InlineData(SystemLanguage.Danish, "dk")]
-	[InlineData(SystemLanguage.Norwegian, "no")]
-	[InlineData(SystemLanguage.Swedish, "se")]
-	[InlineData(SystemLanguage.Finnish, "fi")]
-	[InlineData(SystemLanguage.French, "en")]
-	public void Splash_ChoosesTheLanguageFromTheSystem_UnlistedOnesGetEnglish(SystemLanguage system, string code)
+	[InlineData("da-DK", "dk")]
+	[InlineData("nb-NO", "no")]
+	[InlineData("sv-SE", "se")]
+	[InlineData("fi-FI", "fi")]
+	[InlineData("fr-FR", "en")]
+	public void Splash_ChoosesTheLanguageFromTheSystem_UnlistedOnesGetEnglish(string culture, string code)
 	{
-		Application.systemLanguage = system;
+		CultureInfo.CurrentUICulture = new CultureInfo(culture);
 		ToMenu();
 		Assert.Equal(code, PlayerPrefs.GetString("DEFAULT_LANGUAGE"));
 		Assert.Equal(Localization.GetLocalizedPhrase("MENU_PLAY"), Text("Play"));

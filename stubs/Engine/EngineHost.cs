@@ -457,9 +457,10 @@ namespace UnityEngine
 
 		private static void Send(string message)
 		{
-			foreach (MonoBehaviour mb in Behaviours())
+			// Only the behaviours live when the pass begins get it; one activated during it waits a frame.
+			foreach (MonoBehaviour mb in Behaviours().FindAll(b => b._started && Live(b)))
 			{
-				if (mb._started && Live(mb)) Invoke(mb, message, null, false);
+				if (Live(mb)) Invoke(mb, message, null, false);
 			}
 		}
 

@@ -173,7 +173,15 @@ namespace UnityEngine
 		public static string loadedLevelName { get; internal set; }
 		public static bool isLoadingLevel { get { return EngineHost.LevelPending; } }
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static SystemLanguage systemLanguage = SystemLanguage.English;
+		// The device's language: that of the machine's UI culture, Unknown where it names none of the values.
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				SystemLanguage language;
+				return Enum.TryParse(CultureInfo.CurrentUICulture.EnglishName.Split(' ')[0], out language) ? language : SystemLanguage.Unknown;
+			}
+		}
 		public static bool isEditor { get { return false; } }
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
 		public static int targetFrameRate = -1;
