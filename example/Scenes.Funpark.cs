@@ -30,7 +30,7 @@ public static partial class Scenes
 		Vector3 view = new Vector3(0f, top - 4f + 10f, -10f);
 		GameBounds(level, new Vector3((far - 10f) / 2f, view.y, 0f), new Vector2(10f - far, 0f), CameraBounds.WorldSize.Big);
 		// The intro pan looks over at the far platform and comes back to the spawn point.
-		GameMainCamera(view, 10f, new Vector2(far, view.y), new Vector2(0f, view.y));
+		CameraMover mover = GameMainCamera(view, 10f, new Vector2(far, view.y), new Vector2(0f, view.y));
 		GameGround(level.transform, "Ground", new Vector3((ledge + 14f) / 2f, top - 2f, 0f), new Vector2(14f - ledge, 4f));
 		GameGround(level.transform, "Pit", new Vector3(ledge - 3f, top - 10f, 0f), new Vector2(6f, 4f));
 		GameGround(level.transform, "FarGround", new Vector3((far + end) / 2f, top - 2f, 0f), new Vector2(far - end, 4f));
@@ -70,6 +70,11 @@ public static partial class Scenes
 			hint.listenTo = speed.gameObject;
 			hint.clipToHide = Parts.Make("HintSpeedFlower", level.transform, typeof(PackedSprite), typeof(MeshRenderer));
 			hint.clipToHide.transform.position = speed.transform.position + Vector3.up * 2f;
+			// The camera is swiped in the fun parks only: the swipe hint goes with the first swipe.
+			TutorialSwipe swipe = Parts.Make<TutorialSwipe>("TutorialSwipe", level.transform);
+			swipe.listenTo = pebble.gameObject;
+			swipe.clipToHide = GameHint(level.transform, "HintSwipe", "PAUSE_TUTORIAL_1");
+			swipe.clipCamera = mover;
 		}
 
 		GadgetScenery(level.transform);
@@ -276,8 +281,8 @@ public static partial class Scenes
 		bush.useRotation = true;
 		bush.rotateTo = 10f;
 		GameObject eye = Parts.Make("Eye", level, typeof(PackedSprite), typeof(MeshRenderer));
-		eye.transform.position = new Vector3(-2f, 6f, 0f);
 		Parts.Make("Pupil", eye.transform, typeof(PackedSprite), typeof(MeshRenderer), typeof(PupilAnimator));
+		eye.transform.position = new Vector3(-2f, 6f, 0f);
 
 		Camera background = Parts.Camera("Camera Background", "Untagged");
 		BackgroundMover drift = background.gameObject.AddComponent<BackgroundMover>();

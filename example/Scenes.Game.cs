@@ -48,7 +48,7 @@ public static partial class Scenes
 		level.gameObject.AddComponent<MonsterHandler>();
 		GameBounds(level, view, new Vector2(8f, 0f), worldSize);
 		// The intro pan looks over at the monsters and comes back to rest on the whole.
-		CameraMover mover = GameMainCamera(view, size, new Vector2(centre - 4f, view.y), new Vector2(centre, view.y));
+		GameMainCamera(view, size, new Vector2(centre - 4f, view.y), new Vector2(centre, view.y));
 		GameGround(level.transform, "Ground", new Vector3(centre, GameGroundTop - 2f, 0f), new Vector2(right - left + 80f, 4f));
 
 		SpawnPoint spawn = GameSpawnPoint(level.transform, "SpawnPoint", new Vector3(GameSpawnX, GameGroundTop + 1f, 0f), 2f);
@@ -73,7 +73,7 @@ public static partial class Scenes
 			GameTicket(level.transform, setting.tickets[i], new Vector3(-1f - 3f * i, GameGroundTop + 2.6f, 0f));
 		}
 
-		GameTutorials(level.transform, name, pebbles, monsters, mover);
+		GameTutorials(level.transform, name, pebbles, monsters);
 		GameLoadingOverlay();
 		// An editing guide of the scene, gone as soon as it is loaded.
 		Parts.Make("EditorGuide", null, typeof(MeshRenderer), typeof(AutoDelete));
@@ -109,7 +109,7 @@ public static partial class Scenes
 
 	// The hints of the first levels, each cleared by what it teaches; a level that brings in a new
 	// kind of pebble opens with the new-pebble popup.
-	static void GameTutorials(Transform level, string name, List<Pebble> pebbles, List<Monster> monsters, CameraMover mover)
+	static void GameTutorials(Transform level, string name, List<Pebble> pebbles, List<Monster> monsters)
 	{
 		if (name == "Forest_1")
 		{
@@ -119,13 +119,6 @@ public static partial class Scenes
 			TutorialMonsterDie king = Parts.Make<TutorialMonsterDie>("TutorialKing", level);
 			king.listenTo = monsters.Find(m => m.type == MonsterType.King).gameObject;
 			king.clipToHide = GameHint(level, "HintKing", "PAUSE_TUTORIAL_2");
-		}
-		else if (name == "Forest_2")
-		{
-			TutorialSwipe swipe = Parts.Make<TutorialSwipe>("TutorialSwipe", level);
-			swipe.listenTo = pebbles[0].gameObject;
-			swipe.clipToHide = GameHint(level, "HintSwipe", "PAUSE_TUTORIAL_1");
-			swipe.clipCamera = mover;
 		}
 		if (name == "Forest_9")
 		{

@@ -96,10 +96,11 @@ public static partial class Scenes
 	}
 
 	// World panel: the paged list of world items (prefabs), the total score and the level unlock.
+	// The list comes before WorldMenu on the panel, so it holds its items when WorldMenu starts.
 	static WorldMenu MenuWorld(GameObject world, MenuController menu, UIPanelManager manager)
 	{
 		world.AddComponent<BackgroundColorChanger>().color = BackgroundColorChanger.BackgroundColor.Forest;
-		UIScrollList list = Parts.Make<UIScrollList>("Worlds", world.transform);
+		UIScrollList list = world.AddComponent<UIScrollList>();
 		MenuPager(world, list);
 		WorldMenu worlds = world.AddComponent<WorldMenu>();
 		worlds.menu = menu;

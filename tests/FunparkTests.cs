@@ -4,28 +4,8 @@
 using UnityEngine;
 using Xunit;
 
-public abstract class ParkTest : GameTest
+public abstract class ParkTest : LevelTest
 {
-	// The fun park as the flower-park menu leaves it: its ticket found, no level selected; a
-	// touch skips the intro pan.
-	protected void Park(int id, params string[] commands)
-	{
-		TicketVO.UnlockTicket(id);
-		GameSave.Instance.SetCurrentLevel((LevelVO)null);
-		Start("funpark_" + id);
-		Run("wait 0.1", "touch", "wait 0.5");
-		Run(commands);
-	}
-
-	// A world level as the level menu leaves it.
-	protected void Level(string name, params string[] commands)
-	{
-		GameSave.Instance.SetCurrentLevel(name);
-		Start(name);
-		Run("wait 0.1", "touch", "wait 0.5");
-		Run(commands);
-	}
-
 	protected static GameObject Get(string name) { return GameObject.Find(name); }
 
 	protected static Vector3 At(string name) { return GameObject.Find(name).transform.position; }
@@ -65,7 +45,7 @@ public class FunparkTests : ParkTest
 	[Fact]
 	public void FlowerHints_TicketHintGoesWithTheTicket_SpeedHintWithTheFirstBoost()
 	{
-		Level("Forest_3");
+		Play("Forest_3");
 		Assert.NotNull(Get("HintTicket"));
 		Run("tap Pebble1Click", "wait 1");
 		Assert.Null(Get("HintTicket"));
@@ -128,7 +108,7 @@ public class GadgetTests : ParkTest
 		Assert.Equal(4f, Get("Foreground").GetComponent<PackedSprite>().width, 3);
 		Assert.NotEqual(Quaternion.identity, Get("Sun").transform.rotation);
 		Assert.NotEqual(Vector3.one, Get("Bush").transform.localScale);
-		Assert.NotEqual(Vector3.zero, Get("Pupil").transform.localPosition);
+		Assert.InRange((At("Pupil") - Get("Pupil").transform.parent.position).magnitude, 0.001f, 0.1f);
 		Assert.True(At("Camera Background").x > 0f);
 	}
 
@@ -138,7 +118,7 @@ public class GadgetTests : ParkTest
 	[Fact]
 	public void LevelGadgets_Cave()
 	{
-		Level("Cave_1", "tap Rock", "wait 1.2");
+		Play("Cave_1", "tap Rock", "wait 1.2");
 		GejserWater geyser = Find<GejserWater>();
 		Assert.Equal(4f, At("Rock").y, 1);
 		Assert.False(geyser.renderer.enabled);
@@ -168,7 +148,7 @@ public class GadgetTests : ParkTest
 	[Fact]
 	public void LevelGadgets_Industry()
 	{
-		Level("Industry_1", "tap Pebble1Click", "wait 1.8");
+		Play("Industry_1", "tap Pebble1Click", "wait 1.8");
 		Assert.False(Logged("[audio] Pipe"));
 		Run("wait 0.2");
 		Assert.True(Logged("[audio] Pipe"));

@@ -14,6 +14,16 @@ public abstract class LevelTest : GameTest
 		Run(commands);
 	}
 
+	// The fun park as the flower-park menu leaves it: its ticket found, no level selected.
+	protected void Park(int id, params string[] commands)
+	{
+		TicketVO.UnlockTicket(id);
+		GameSave.Instance.SetCurrentLevel((LevelVO)null);
+		Start("funpark_" + id);
+		Run("wait 0.1", "touch", "wait 0.5");
+		Run(commands);
+	}
+
 	// Both pebbles of Forest_1, the second before the round of the first ends: a won level.
 	protected void WinForest1()
 	{
@@ -144,9 +154,9 @@ public class GameJobsTests : LevelTest
 		Run("wait 0.9", "tap Pebble2Click", "wait 1.5");
 		Assert.Null(GameObject.Find("HintKing"));
 
-		Play("Forest_2", "swipe -300");
+		Park(1);
 		Assert.NotNull(GameObject.Find("HintSwipe"));
-		Run("tap Pebble1Click", "wait 0.1");
+		Run("swipe -300");
 		Assert.Null(GameObject.Find("HintSwipe"));
 
 		GameSave.Instance.SetCurrentLevel("Forest_9");

@@ -121,6 +121,9 @@ public class MenuJobsTests : MenuTest
 		Assert.Contains("Score=\"Score 1500\", Medals=\"1\"", shown);
 		Assert.False(GameObject.Find("ItemForest(Clone)/StartedArt").GetComponent<PackedSprite>().IsHidden());
 		Assert.True(GameObject.Find("ItemForest(Clone)/LockedArt").GetComponent<PackedSprite>().IsHidden());
+		Assert.Equal(4, Object.FindObjectsOfType(typeof(UIButton)).Count(b => b.name.StartsWith("Marker")));
+		Run("tap Next");
+		Assert.Equal("ItemBuy(Clone)", Find<WorldMenu>().list.scrollList.SnappedItem.gameObject.name);
 		Run("tap ItemForest(Clone)");
 		Assert.Equal("Level", Panel());
 		Run("key Escape");
