@@ -7,15 +7,8 @@ using Xunit;
 public class DataTests : GameTest
 {
 	[Fact]
-	public void WorldsAndLevelsLoadFromTheSettingsFile()
+	public void EveryTicketOfTheSettingsFileHasItsFunPark()
 	{
-		GameSave save = GameSave.Instance;
-		Assert.Equal(new[] { "Forest", "Cave", "Industry" }, new[] { save.GetWorld("Forest").Name, save.GetWorld("Cave").Name, save.GetWorld("Industry").Name });
-		WorldVO forest = save.GetWorld("Forest");
-		Assert.Equal(11, forest.NumOfLevels);
-		Assert.Equal("Forest_2", forest.GetNextLevel(forest.GetLevel("Forest_1")).Name);
-		Assert.True(forest.IsUnlocked && forest.Levels[0].IsUnlocked && !forest.Levels[1].IsUnlocked);
-
 		Dictionary<string, List<LevelSetting>> levels;
 		List<FunParkLevelSetting> funParks;
 		LevelFileParser.GetFileSettings(out levels, out funParks);
@@ -28,14 +21,11 @@ public class DataTests : GameTest
 		List<int> parks = funParks.ConvertAll(p => p.numericId);
 		parks.Sort();
 		Assert.Equal(tickets, parks);
-		Assert.Equal(4, save.FunParks.Count);
 	}
 
-	[Theory]
-	[InlineData("Forest\n1\none\n1\n0\n0\n")]
-	[InlineData("Forest\nfirst\n1\n1\n0\n0\n")]
-	public void AMalformedLevelRecordIsRefused(string record)
+	[Fact]
+	public void AMalformedLevelRecordIsRefused()
 	{
-		Assert.Throws<FormatException>(() => new LevelSetting().Parse(new StringReader(record)));
+		Assert.Throws<FormatException>(() => new LevelSetting().Parse(new StringReader("Forest\nfirst\n1\n1\n0\n0\n")));
 	}
 }

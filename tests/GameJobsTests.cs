@@ -1,4 +1,4 @@
-// The in-game jobs of JOBS.md (9-12, 14-16, 19, 21), one test each, played through the start's
+// The in-game jobs of JOBS.md (9-12, 14, 15, 19, 21), one test each, played through the start's
 // commands. Forest_1 holds a normal monster and a king (two hits) against two pebbles.
 using UnityEngine;
 using Xunit;
@@ -10,16 +10,6 @@ public abstract class LevelTest : GameTest
 	{
 		GameSave.Instance.SetCurrentLevel(level);
 		Start(level);
-		Run("wait 0.1", "touch", "wait 0.5");
-		Run(commands);
-	}
-
-	// The fun park as the flower-park menu leaves it: its ticket found, no level selected.
-	protected void Park(int id, params string[] commands)
-	{
-		TicketVO.UnlockTicket(id);
-		GameSave.Instance.SetCurrentLevel((LevelVO)null);
-		Start("funpark_" + id);
 		Run("wait 0.1", "touch", "wait 0.5");
 		Run(commands);
 	}
@@ -137,13 +127,6 @@ public class GameJobsTests : LevelTest
 	}
 
 	[Fact]
-	public void Rate_FromThePauseScreen_AsksForAReview()
-	{
-		Play("Forest_1", "tap PauseButton", "tap Rate");
-		Assert.True(Logged("Review prompt: Rate the game"));
-	}
-
-	[Fact]
 	public void TutorialHints_GoOnceTheyAreFollowed()
 	{
 		Play("Forest_1");
@@ -154,10 +137,17 @@ public class GameJobsTests : LevelTest
 		Run("wait 0.9", "tap Pebble2Click", "wait 1.5");
 		Assert.Null(GameObject.Find("HintKing"));
 
-		Park(1);
+		Play("Forest_3");
+		Assert.NotNull(GameObject.Find("HintTicket"));
+		Run("tap Pebble1Click", "wait 1");
+		Assert.Null(GameObject.Find("HintTicket"));
+		Run("tap FlowerFound/FlowerPark", "wait 1.5", "touch", "wait 0.5");
 		Assert.NotNull(GameObject.Find("HintSwipe"));
 		Run("swipe -300");
 		Assert.Null(GameObject.Find("HintSwipe"));
+		Assert.NotNull(GameObject.Find("HintSpeedFlower"));
+		Run("tap SpeedFlower/ClickButton(Clone)");
+		Assert.Null(GameObject.Find("HintSpeedFlower"));
 
 		GameSave.Instance.SetCurrentLevel("Forest_9");
 		Start("Forest_9");

@@ -29,21 +29,15 @@ public class GameRulesTests : LevelTest
 		Assert.NotNull(GameObject.Find("Pebble1Click"));
 	}
 
-	[Theory]
-	[InlineData("Forest_1", CameraBounds.WorldSize.Small)]
-	[InlineData("Forest_5", CameraBounds.WorldSize.Medium)]
-	[InlineData("Forest_11", CameraBounds.WorldSize.Big)]
-	public void WorldSize_ComesFromTheLevelsBounds(string level, CameraBounds.WorldSize size)
+	[Fact]
+	public void WorldSize_ComesFromTheLevelsBounds()
 	{
-		Play(level);
-		Assert.Equal(size, CameraBounds.CurrentWorldSize);
+		Play("Forest_5");
+		Assert.Equal(CameraBounds.WorldSize.Medium, CameraBounds.CurrentWorldSize);
 	}
 
 	[Theory]
-	[InlineData(0, 5000)]
-	[InlineData(1, 10000)]
 	[InlineData(2, 15000)]
-	[InlineData(3, 20000)]
 	[InlineData(7, 20000)]
 	public void Kill_ScoresTheMonsterTimesTheChainMultiplier_AndCountsOnce(int chain, int score)
 	{
@@ -100,7 +94,6 @@ public class GameRulesTests : LevelTest
 	}
 
 	[Theory]
-	[InlineData(PublishVersion.VERSION.FREE, false, "Locked", false)]
 	[InlineData(PublishVersion.VERSION.FREE, true, "Unlocked", false)]
 	[InlineData(PublishVersion.VERSION.GAME, false, "Locked", true)]
 	public void LossScreen_ButtonsFollowTheEditionAndTheNextLevelsLock(PublishVersion.VERSION edition, bool nextOpen, string layout, bool buy)

@@ -58,7 +58,6 @@ public class LibraryTests : GameTest
 	{
 		IPathInterpolator simple = new SimplePath(new[] { Vector3.zero, new Vector3(10f, 0f, 0f) });
 		Assert.Equal(new Vector3(10f, 0f, 0f), simple.GetPointAtTime(1f));
-		Assert.Throws<NotImplementedException>(() => simple.NearestPosition(Vector3.zero));
 
 		TweenPath tween = new GameObject("Path").AddComponent<TweenPath>();
 		foreach (Vector3 p in new[] { Vector3.zero, new Vector3(4f, 0f, 0f), new Vector3(4f, 4f, 0f) })

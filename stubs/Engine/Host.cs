@@ -46,32 +46,25 @@ namespace UnityEngine
 	{
 		Began,
 		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 
 		public Touch(Vector2 position, Vector2 deltaPosition, TouchPhase phase)
 		{
-			fingerId = 0;
 			this.position = position;
 			this.deltaPosition = deltaPosition;
 			this.phase = phase;
-			tapCount = 1;
 		}
 	}
 
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		D = 100,
 		Menu = 319
@@ -82,28 +75,22 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> _queuedKeys = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> _keys = new HashSet<KeyCode>();
 		private static Touch[] _queuedTouches = new Touch[0];
-		private static bool _queuedDown, _queuedUp, _down, _up;
 
 		public static Touch[] touches { get; private set; }
 		public static int touchCount { get { return touches.Length; } }
-		public static Vector3 mousePosition { get; private set; }
+		// A device has no mouse: its button is never pressed.
+		public static Vector3 mousePosition { get { return Vector3.zero; } }
 
 		static Input() { touches = new Touch[0]; }
 
 		public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && _down; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && _up; }
+		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButtonUp(int button) { return false; }
 		public static Touch GetTouch(int index) { return touches[index]; }
 
 		// Host side: what the device reports in the next frame.
 		public static void PressKey(KeyCode key) { _queuedKeys.Add(key); }
 		public static void SetTouches(params Touch[] next) { _queuedTouches = next; }
-		public static void SetMouse(Vector3 position, bool down, bool up)
-		{
-			mousePosition = position;
-			_queuedDown |= down;
-			_queuedUp |= up;
-		}
 
 		internal static void BeginFrame()
 		{
@@ -112,16 +99,12 @@ namespace UnityEngine
 			_queuedKeys.Clear();
 			touches = _queuedTouches;
 			_queuedTouches = new Touch[0];
-			_down = _queuedDown;
-			_up = _queuedUp;
-			_queuedDown = _queuedUp = false;
 		}
 
 		internal static void EndFrame()
 		{
 			_keys.Clear();
 			touches = new Touch[0];
-			_down = _up = false;
 		}
 
 		internal static void Clear()
@@ -129,7 +112,6 @@ namespace UnityEngine
 			EndFrame();
 			_queuedKeys.Clear();
 			_queuedTouches = new Touch[0];
-			_queuedDown = _queuedUp = false;
 		}
 	}
 
@@ -142,13 +124,9 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor,
-		OSXPlayer,
-		WindowsPlayer,
 		OSXWebPlayer,
-		OSXDashboardPlayer,
 		WindowsWebPlayer,
 		WindowsEditor,
-		IPhonePlayer,
 		Android
 	}
 
