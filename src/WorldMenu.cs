@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Menu of the worlds a player can enter. The prefab list is trimmed per app type before
-/// PageSelector builds items, so list indexes in build() differ between FREE and PAID.
+/// PageSelector builds items, so list indexes in build() differ between FREE and GAME.
 /// </summary>
 public class WorldMenu : MonoBehaviour, IPageable
 {
@@ -58,7 +58,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 		//We are paid version, remove paid version button and free version buttons from list.
 		else if (PublishVersion.appType == PublishVersion.VERSION.GAME)
 		{
-			// PAID keeps source prefabs 0, 1, 2, 4 and 5 and drops 3, so five slots are filled
+			// GAME keeps source prefabs 0, 1, 2, 4 and 5 and drops 3, so five slots are filled
 			// when at least 6 source prefabs exist.
 			PrefabListItem[] items = new PrefabListItem[5];
 			int count = 0;
@@ -322,7 +322,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 
 	public void ScrollToSelected()
 	{
-		// PAID looks up the item by world name. FREE uses fixed indexes, and only Forest and Cave
+		// GAME looks up the item by world name. FREE uses fixed indexes, and only Forest and Cave
 		// scroll; any other world leaves the scroll position unchanged.
 		if (PublishVersion.appType == PublishVersion.VERSION.GAME)
 		{

@@ -1,5 +1,5 @@
-// Stand-in for the RageSpline vector-spline tool: a polyline (open, or closed back to its first
-// point) through the public local-space points, with the five queries RageSplineWrapper makes.
+// Stand-in for the RageSpline vector-spline tool: an open polyline through the public local-space
+// points, with the five queries RageSplineWrapper makes.
 // A spline position runs from 0 at the first point to 1 at the end, each segment an equal share.
 using System.Collections.Generic;
 using UnityEngine;
@@ -7,7 +7,6 @@ using UnityEngine;
 public class RageSpline : MonoBehaviour
 {
 	public List<Vector3> points = new List<Vector3>();
-	public bool closed = false;
 	public float outlineWidth = 1f;
 
 	public int GetPointCount()
@@ -35,7 +34,7 @@ public class RageSpline : MonoBehaviour
 		int segment;
 		float u;
 		FindSegment(splinePosition, out segment, out u);
-		return Vector3.Lerp(points[segment], points[(segment + 1) % points.Count], u);
+		return Vector3.Lerp(points[segment], points[segment + 1], u);
 	}
 
 	/// <summary>
@@ -51,7 +50,7 @@ public class RageSpline : MonoBehaviour
 		int segment;
 		float u;
 		FindSegment(splinePosition, out segment, out u);
-		return Vector3.Lerp(PointNormal(segment), PointNormal((segment + 1) % points.Count), u).normalized;
+		return Vector3.Lerp(PointNormal(segment), PointNormal(segment + 1), u).normalized;
 	}
 
 	/// <summary>
@@ -64,7 +63,7 @@ public class RageSpline : MonoBehaviour
 		for (int i = 0; i < SegmentCount(); i++)
 		{
 			Vector3 a = transform.TransformPoint(points[i]);
-			Vector3 b = transform.TransformPoint(points[(i + 1) % points.Count]);
+			Vector3 b = transform.TransformPoint(points[i + 1]);
 			Vector3 ab = b - a;
 			float t = ab.sqrMagnitude > 0f ? Mathf.Clamp01(Vector3.Dot(position - a, ab) / ab.sqrMagnitude) : 0f;
 			Vector3 candidate = a + ab * t;
@@ -85,20 +84,20 @@ public class RageSpline : MonoBehaviour
 
 	private int SegmentCount()
 	{
-		return closed ? points.Count : points.Count - 1;
+		return points.Count - 1;
 	}
 
 	private void FindSegment(float splinePosition, out int segment, out float u)
 	{
 		int count = SegmentCount();
-		float t = closed ? Mathf.Repeat(splinePosition, 1f) : Mathf.Clamp01(splinePosition);
+		float t = Mathf.Clamp01(splinePosition);
 		segment = Mathf.Min(Mathf.FloorToInt(t * count), count - 1);
 		u = t * count - segment;
 	}
 
 	private Vector3 SegmentNormal(int segment)
 	{
-		Vector3 direction = points[(segment + 1) % points.Count] - points[segment];
+		Vector3 direction = points[segment + 1] - points[segment];
 		return new Vector3(-direction.y, direction.x, 0f).normalized;
 	}
 
@@ -107,15 +106,12 @@ public class RageSpline : MonoBehaviour
 	/// </summary>
 	private Vector3 PointNormal(int index)
 	{
-		int count = SegmentCount();
-		bool hasBefore = closed || index > 0;
-		bool hasAfter = closed || index < count;
 		Vector3 normal = Vector3.zero;
-		if (hasBefore)
+		if (index > 0)
 		{
-			normal += SegmentNormal((index - 1 + points.Count) % points.Count);
+			normal += SegmentNormal(index - 1);
 		}
-		if (hasAfter)
+		if (index < SegmentCount())
 		{
 			normal += SegmentNormal(index);
 		}

@@ -1,8 +1,9 @@
 // Stand-in for the iTween tween library: a tween is an iTween component added to the target that
-// steps in Update with Time.deltaTime ("time" or "speed", "delay", "easetype", "islocal",
-// "looptype", "name"), then calls "oncomplete" by name on "oncompletetarget" with
-// "oncompleteparams"; ValueTo sends "onupdate" with the current value each frame. Keys are read
-// case-insensitively. Only the calls, keys and ease names that src/ uses are here.
+// steps in Update with Time.deltaTime ("time", "easetype", "looptype", "name"), then sends
+// "oncomplete" by name to its own object; ValueTo sends "onupdate" with the current float each
+// frame. Keys are read case-insensitively. It holds the keys src/ uses ("path" for MoveTo, "scale"
+// for ScaleTo, "z" for RotateFrom, "from" and "to" for ValueTo; "orienttopath" is passed and
+// ignored), and only the calls and ease names that src/ uses.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -28,10 +29,8 @@ public class iTween : MonoBehaviour
 	private Hashtable _args;
 	private string _tweenName;
 	private float _time;
-	private float _delay;
 	private EaseType _easeType;
 	private LoopType _loopType;
-	private bool _isLocal;
 
 	private bool _ready;
 	private bool _started;
@@ -90,16 +89,13 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Jumps to the angles given by "x", "y", "z" (the others kept) and tweens back to the current
-	/// ones.
+	/// Jumps to the angle given by "z" (x and y kept) and tweens back to the current angles.
 	/// </summary>
 	public static void RotateFrom(GameObject target, Hashtable args)
 	{
 		iTween tween = Launch(target, "rotate", args);
-		Vector3 current = tween._isLocal ? target.transform.localEulerAngles : target.transform.eulerAngles;
+		Vector3 current = target.transform.eulerAngles;
 		Vector3 from = current;
-		if (tween._args.Contains("x")) from.x = ToFloat(tween._args["x"]);
-		if (tween._args.Contains("y")) from.y = ToFloat(tween._args["y"]);
 		if (tween._args.Contains("z")) from.z = ToFloat(tween._args["z"]);
 		tween._fromVector = from;
 		tween._toVector = current;
@@ -127,7 +123,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tweens "from" to "to" (float, Vector3 or Color) and sends "onupdate" with the value each frame.
+	/// Tweens "from" to "to" (floats) and sends "onupdate" with the value each frame.
 	/// </summary>
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
@@ -229,8 +225,6 @@ public class iTween : MonoBehaviour
 		tween._args = clean;
 		tween._tweenName = clean.Contains("name") ? (string)clean["name"] : null;
 		tween._time = clean.Contains("time") ? ToFloat(clean["time"]) : 1f;
-		tween._delay = clean.Contains("delay") ? ToFloat(clean["delay"]) : 0f;
-		tween._isLocal = clean.Contains("islocal") && (bool)clean["islocal"];
 		tween._easeType = clean.Contains("easetype") ? ParseEnum<EaseType>(clean["easetype"]) : EaseType.linear;
 		tween._loopType = clean.Contains("looptype") ? ParseEnum<LoopType>(clean["looptype"]) : LoopType.none;
 		return tween;
@@ -240,11 +234,6 @@ public class iTween : MonoBehaviour
 	{
 		if (_done)
 		{
-			return;
-		}
-		if (_delay > 0f)
-		{
-			_delay -= Time.deltaTime;
 			return;
 		}
 		if (!_started)
@@ -277,7 +266,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the start values of a "to" tween when it starts, after its delay.
+	/// Reads the start values of a "to" tween when it starts.
 	/// </summary>
 	private void Begin()
 	{
@@ -287,7 +276,7 @@ public class iTween : MonoBehaviour
 			switch (_type)
 			{
 				case "move":
-					Vector3 current = _isLocal ? transform.localPosition : transform.position;
+					Vector3 current = transform.position;
 					Vector3[] path = (Vector3[])_args["path"];
 					if (path[0] != current)
 					{
@@ -313,23 +302,6 @@ public class iTween : MonoBehaviour
 			}
 			_ready = true;
 		}
-
-		if (_args.Contains("speed") && !_args.Contains("time"))
-		{
-			float distance = 0f;
-			if (_type == "move")
-			{
-				for (int i = 1; i < _path.Length; i++)
-				{
-					distance += Vector3.Distance(_path[i - 1], _path[i]);
-				}
-			}
-			else
-			{
-				distance = Vector3.Distance(_fromVector, _toVector);
-			}
-			_time = distance / ToFloat(_args["speed"]);
-		}
 	}
 
 	private void Apply(float p)
@@ -337,29 +309,13 @@ public class iTween : MonoBehaviour
 		switch (_type)
 		{
 			case "move":
-				Vector3 position = PointOnPath(_path, p);
-				if (_isLocal)
-				{
-					transform.localPosition = position;
-				}
-				else
-				{
-					transform.position = position;
-				}
+				transform.position = PointOnPath(_path, p);
 				break;
 			case "scale":
 				transform.localScale = _fromVector + (_toVector - _fromVector) * p;
 				break;
 			case "rotate":
-				Vector3 angles = _fromVector + (_toVector - _fromVector) * p;
-				if (_isLocal)
-				{
-					transform.localEulerAngles = angles;
-				}
-				else
-				{
-					transform.eulerAngles = angles;
-				}
+				transform.eulerAngles = _fromVector + (_toVector - _fromVector) * p;
 				break;
 			case "color":
 				if (renderer != null)
@@ -375,21 +331,8 @@ public class iTween : MonoBehaviour
 				}
 				break;
 			case "value":
-				object value;
-				if (_fromValue is Vector3)
-				{
-					value = (Vector3)_fromValue + ((Vector3)_toValue - (Vector3)_fromValue) * p;
-				}
-				else if (_fromValue is Color)
-				{
-					value = (Color)_fromValue + ((Color)_toValue - (Color)_fromValue) * p;
-				}
-				else
-				{
-					float from = ToFloat(_fromValue);
-					value = from + (ToFloat(_toValue) - from) * p;
-				}
-				CallBack("onupdate", value);
+				float from = ToFloat(_fromValue);
+				CallBack("onupdate", from + (ToFloat(_toValue) - from) * p);
 				break;
 		}
 	}
@@ -414,8 +357,7 @@ public class iTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Sends the method named by the key to its target (default this object) with its params, or
-	/// with the given value when there are none.
+	/// Sends the method named by the key to this object with the given value.
 	/// </summary>
 	private void CallBack(string key, object value)
 	{
@@ -423,9 +365,7 @@ public class iTween : MonoBehaviour
 		{
 			return;
 		}
-		GameObject target = _args.Contains(key + "target") ? (GameObject)_args[key + "target"] : gameObject;
-		object parameter = _args.Contains(key + "params") ? _args[key + "params"] : value;
-		target.SendMessage((string)_args[key], parameter, SendMessageOptions.DontRequireReceiver);
+		gameObject.SendMessage((string)_args[key], value, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void Stop()

@@ -148,7 +148,7 @@ public class GadgetTests : ParkTest
 		Assert.True(At("Rock").y > 5f);
 
 		Run("tap Pebble1Click", "wait 0.4");
-		Assert.True(Get("Taft").animation.isPlaying);
+		Assert.True(Get("Taft").GetComponent<Animation>().isPlaying);
 		Assert.True(Logged("[audio] Taft"));
 		Run("wait 2");
 		Assert.True(Logged("[audio] Boing"));

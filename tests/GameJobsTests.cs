@@ -164,7 +164,7 @@ public class GameJobsTests : LevelTest
 		Start("Forest_3");
 		Assert.Null(GameObject.Find("EditorGuide"));
 		Assert.Null(GameObject.Find("GoldenTicket1/Node1").GetComponent<Collider>());
-		Camera hud = GameObject.Find("Camera Hud").camera;
+		Camera hud = GameObject.Find("Camera Hud").GetComponent<Camera>();
 		Assert.Equal("Untagged", hud.tag);
 		Assert.Equal("Camera Main", Camera.main.name);
 		Assert.Single(Object.FindObjectsOfType(typeof(UIManager)));

@@ -35,7 +35,7 @@ public class LibraryTests : GameTest
 		connection.BeginQuery(new AssetDownload("file://" + path), bundle => received = bundle);
 		EngineHost.Step(2);
 		Assert.Equal(exists, received != null);
-		if (exists) Assert.Equal("bundle", System.Text.Encoding.UTF8.GetString(received.bytes));
+		if (exists) Assert.Equal(Path.GetFileName(path), received.name);
 		File.Delete(path);
 	}
 

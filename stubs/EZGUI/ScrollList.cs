@@ -21,7 +21,6 @@ public class UIScrollList : MonoBehaviour
 	private List<IUIListObject> _items = new List<IUIListObject>();
 	private IUIListObject _snappedItem;
 	private ItemSnappedDelegate _itemSnapped;
-	private float _scrollPosition;
 
 	public List<IUIListObject> items
 	{
@@ -91,11 +90,10 @@ public class UIScrollList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Scrolls to a point of the list, 0 the start and 1 the end.
+	/// Scrolls to a point of the list, 0 the start and 1 the end; nothing is laid out here.
 	/// </summary>
 	public void ScrollListTo(float pos)
 	{
-		_scrollPosition = pos;
 	}
 
 	public void ScrollToItem(int index, float scrollTime)

@@ -1,6 +1,7 @@
 // Stand-in for the EZ GUI toolkit: sprites (SpriteBase, PackedSprite, SimpleSprite) and SpriteText.
 // Nothing is drawn. Sprites keep their size, colour, camera and hidden flag; a text keeps what it is
-// given and measures itself plainly, one character size per character and per line.
+// given (its hidden flag aside) and measures itself plainly, one character size per character and
+// per line.
 using UnityEngine;
 
 public class SpriteBase : MonoBehaviour
@@ -99,7 +100,6 @@ public class SpriteText : MonoBehaviour
 	private Color _color = Color.white;
 	private Anchor_Pos _anchor;
 	private float _characterSize = 1f;
-	private bool _hidden;
 
 	public string Text
 	{
@@ -168,9 +168,9 @@ public class SpriteText : MonoBehaviour
 		_characterSize = size;
 	}
 
+	// Hides the mesh in the toolkit; here there is no mesh.
 	public void Hide(bool tf)
 	{
-		_hidden = tf;
 	}
 
 	public int GetDisplayLineCount()

@@ -25,19 +25,18 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour _owner;
-		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+		internal readonly IEnumerator _routine;
 		internal string _name;
 		internal bool _done;
 		internal float _resumeAt;
 		internal CoroutineRunner.Phase _phase = CoroutineRunner.Phase.Update;
-		internal Coroutine _waitingFor;
 		internal WWW _waitingForWww;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			_owner = owner;
 			_name = name;
-			_stack.Push(routine);
+			_routine = routine;
 		}
 	}
 
@@ -87,7 +86,6 @@ namespace UnityEngine
 			foreach (Coroutine co in _running.ToArray())
 			{
 				if (co._done || co._phase != phase) continue;
-				if (co._waitingFor != null && !co._waitingFor._done) continue;
 				if (co._waitingForWww != null && !co._waitingForWww.isDone) continue;
 				if (Time.time + 1e-5f < co._resumeAt) continue;
 				Advance(co);
@@ -96,32 +94,19 @@ namespace UnityEngine
 
 		private void Advance(Coroutine co)
 		{
-			co._waitingFor = null;
 			co._waitingForWww = null;
 			co._resumeAt = 0f;
 			co._phase = Phase.Update;
-			while (!co._done)
+			if (!co._routine.MoveNext())
 			{
-				IEnumerator top = co._stack.Peek();
-				if (!top.MoveNext())
-				{
-					co._stack.Pop();
-					if (co._stack.Count == 0) Finish(co);
-					continue;
-				}
-				object current = top.Current;
-				if (current is IEnumerator)
-				{
-					co._stack.Push((IEnumerator)current);
-					continue;
-				}
-				if (current is WaitForSeconds) co._resumeAt = Time.time + ((WaitForSeconds)current)._seconds;
-				else if (current is WaitForEndOfFrame) co._phase = Phase.EndOfFrame;
-				else if (current is WaitForFixedUpdate) co._phase = Phase.FixedUpdate;
-				else if (current is Coroutine) co._waitingFor = (Coroutine)current;
-				else if (current is WWW) co._waitingForWww = (WWW)current;
+				Finish(co);
 				return;
 			}
+			object current = co._routine.Current;
+			if (current is WaitForSeconds) co._resumeAt = Time.time + ((WaitForSeconds)current)._seconds;
+			else if (current is WaitForEndOfFrame) co._phase = Phase.EndOfFrame;
+			else if (current is WaitForFixedUpdate) co._phase = Phase.FixedUpdate;
+			else if (current is WWW) co._waitingForWww = (WWW)current;
 		}
 
 		private void Finish(Coroutine co)

@@ -1,6 +1,6 @@
 // Stand-in for the game engine (UnityEngine): cameras, renderers, audio, animation and the other
 // media components, all without a screen or sound card. Sounds and animations are records with a
-// length: playing one logs a line and lasts that long.
+// length: playing a sound logs a line, and an animation lasts its length.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -89,24 +89,17 @@ namespace UnityEngine
 
 	public class AudioSource : MonoBehaviour
 	{
-		private float _playedAt = -1f;
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
 
-		public bool isPlaying
-		{
-			get { return _playedAt >= 0f && clip != null && (loop || Time.realtimeSinceStartup - _playedAt < clip.length); }
-		}
-
 		public void Play()
 		{
-			_playedAt = Time.realtimeSinceStartup;
 			if (clip != null) EngineHost.Write("[audio] " + clip.name + (AudioListener.volume * volume <= 0f ? " (silent)" : string.Empty));
 		}
-		public void Stop() { _playedAt = -1f; }
+		public void Stop() { }
 
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { PlayClipAtPoint(c, position, 1f); }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume)
@@ -148,7 +141,6 @@ namespace UnityEngine
 			_time = 0f;
 			return true;
 		}
-		public void Stop() { _time = -1f; }
 
 		private void Start()
 		{
@@ -189,14 +181,12 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static Color color = Color.white;
 		public static void DrawSphere(Vector3 center, float radius) { }
 	}
 
-	// An asset bundle: here only the bytes of the file it was read from.
+	// An asset bundle: here only named after the file it was read from.
 	public class AssetBundle : Object
 	{
-		public byte[] bytes { get; internal set; }
 	}
 
 	// Downloads: only file:// addresses can be read here; anything else answers an error.
@@ -206,7 +196,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public bool isDone { get { return true; } }
-		public string text { get { return bytes == null ? string.Empty : System.Text.Encoding.UTF8.GetString(bytes); } }
 
 		public AssetBundle assetBundle
 		{
@@ -215,7 +204,6 @@ namespace UnityEngine
 				if (bytes == null) return null;
 				AssetBundle bundle = new AssetBundle();
 				bundle.name = Path.GetFileName(url);
-				bundle.bytes = bytes;
 				return bundle;
 			}
 		}

@@ -1,8 +1,8 @@
 // Stand-in for the game engine (UnityEngine): plain physics. Rigidbodies move by velocity with
 // gravity; colliders are boxes in the x/y plane (depth is ignored, as in this side-view game);
-// overlapping boxes send OnTriggerEnter/Stay/Exit or OnCollisionEnter/Exit, and a solid contact
-// pushes the moving body out and stops its velocity into the other box. Raycast and SphereCastAll
-// test the boxes on a layer mask; the layer-name table agrees with LayerType.
+// overlapping boxes send OnTriggerEnter/Stay or OnCollisionEnter, and a solid contact pushes the
+// moving body out and stops its velocity into the other box. Raycast and SphereCastAll test the
+// boxes on a layer mask; the layer-name table holds the names src/ looks up, at LayerType's numbers.
 using System;
 using System.Collections.Generic;
 
@@ -114,13 +114,7 @@ namespace UnityEngine
 
 		static LayerMask()
 		{
-			_names[0] = "Default";
 			_names[10] = "GroundCollision";
-			_names[11] = "Projectile";
-			_names[12] = "Playable";
-			_names[13] = "InvisiblePlayable";
-			_names[15] = "SpeedZone";
-			_names[19] = "Boing";
 			_names[29] = "hud";
 			_names[31] = "NoVisual";
 		}
@@ -134,7 +128,7 @@ namespace UnityEngine
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		private static readonly HashSet<long> _ignored = new HashSet<long>();
-		private static Dictionary<long, Collider[]> _contacts = new Dictionary<long, Collider[]>();
+		private static HashSet<long> _contacts = new HashSet<long>();
 
 		private static long PairKey(Collider a, Collider b)
 		{
@@ -170,7 +164,7 @@ namespace UnityEngine
 				if (body.angularVelocity.sqrMagnitude > 0f) body.transform.Rotate(body.angularVelocity * Mathf.Rad2Deg * dt, Space.World);
 			}
 			List<Collider> colliders = Colliders();
-			Dictionary<long, Collider[]> now = new Dictionary<long, Collider[]>();
+			HashSet<long> now = new HashSet<long>();
 			for (int i = 0; i < colliders.Count; i++)
 			{
 				for (int j = i + 1; j < colliders.Count; j++)
@@ -182,20 +176,13 @@ namespace UnityEngine
 					if (a.gameObject.layer == 31 || b.gameObject.layer == 31) continue;
 					long key = PairKey(a, b);
 					if (_ignored.Contains(key) || !Overlap(a.bounds, b.bounds)) continue;
-					now[key] = new[] { a, b };
+					now.Add(key);
 					bool trigger = a.isTrigger || b.isTrigger;
-					bool entered = !_contacts.ContainsKey(key);
+					bool entered = !_contacts.Contains(key);
 					if (!trigger) Separate(a, b);
 					if (trigger) SendPair(a, b, entered ? "OnTriggerEnter" : "OnTriggerStay", true);
 					else if (entered) SendPair(a, b, "OnCollisionEnter", false);
 				}
-			}
-			foreach (KeyValuePair<long, Collider[]> pair in _contacts)
-			{
-				if (now.ContainsKey(pair.Key)) continue;
-				Collider a = pair.Value[0], b = pair.Value[1];
-				if (!Live(a) || !Live(b)) continue;
-				SendPair(a, b, a.isTrigger || b.isTrigger ? "OnTriggerExit" : "OnCollisionExit", a.isTrigger || b.isTrigger);
 			}
 			_contacts = now;
 		}

@@ -12,7 +12,6 @@ public static class IABAndroid
 	public enum PurchaseAnswer
 	{
 		Failed,
-		Cancelled,
 		Succeeded
 	}
 
@@ -40,9 +39,6 @@ public static class IABAndroid
 		{
 			case PurchaseAnswer.Succeeded:
 				IABAndroidManager.RaisePurchaseSucceeded(productId);
-				break;
-			case PurchaseAnswer.Cancelled:
-				IABAndroidManager.RaisePurchaseCancelled("cancelled");
 				break;
 			default:
 				IABAndroidManager.RaisePurchaseFailed("unpaid");
@@ -73,11 +69,6 @@ public class IABAndroidManager : MonoBehaviour
 	internal static void RaisePurchaseSucceeded(string productId)
 	{
 		if (purchaseSucceededEvent != null) purchaseSucceededEvent(productId);
-	}
-
-	internal static void RaisePurchaseCancelled(string error)
-	{
-		if (purchaseCancelledEvent != null) purchaseCancelledEvent(error);
 	}
 
 	internal static void RaisePurchaseFailed(string error)
