@@ -6,7 +6,8 @@ using Xunit;
 
 public abstract class ParkTest : LevelTest
 {
-	// The fun park as the flower-park menu leaves it: its ticket found, no level selected.
+	// The fun park as the flower-park menu leaves it: its ticket found, no level selected; a
+	// touch skips the intro pan.
 	protected void Park(int id, params string[] commands)
 	{
 		TicketVO.UnlockTicket(id);

@@ -30,7 +30,6 @@ namespace UnityEngine
 		internal bool _done;
 		internal float _resumeAt;
 		internal CoroutineRunner.Phase _phase = CoroutineRunner.Phase.Update;
-		internal WWW _waitingForWww;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string name)
 		{
@@ -86,7 +85,6 @@ namespace UnityEngine
 			foreach (Coroutine co in _running.ToArray())
 			{
 				if (co._done || co._phase != phase) continue;
-				if (co._waitingForWww != null && !co._waitingForWww.isDone) continue;
 				if (Time.time + 1e-5f < co._resumeAt) continue;
 				Advance(co);
 			}
@@ -94,7 +92,6 @@ namespace UnityEngine
 
 		private void Advance(Coroutine co)
 		{
-			co._waitingForWww = null;
 			co._resumeAt = 0f;
 			co._phase = Phase.Update;
 			if (!co._routine.MoveNext())
@@ -102,11 +99,11 @@ namespace UnityEngine
 				Finish(co);
 				return;
 			}
+			// Anything else yielded (null, or a WWW, which is done at once here) resumes next frame.
 			object current = co._routine.Current;
 			if (current is WaitForSeconds) co._resumeAt = Time.time + ((WaitForSeconds)current)._seconds;
 			else if (current is WaitForEndOfFrame) co._phase = Phase.EndOfFrame;
 			else if (current is WaitForFixedUpdate) co._phase = Phase.FixedUpdate;
-			else if (current is WWW) co._waitingForWww = (WWW)current;
 		}
 
 		private void Finish(Coroutine co)
