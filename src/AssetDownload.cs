@@ -24,7 +24,7 @@ public class AssetDownload : IQuery<AssetBundle> {
 
     public IEnumerator Begin() {
         WWW download = null;
-        if(_toDownload.IndexOf("file://") == 0 || _toDownload.IndexOf("http://") == 0) {
+        if(_toDownload.IndexOf("file://") == 0 || _toDownload.IndexOf("http://") == 0 || _toDownload.IndexOf("https://") == 0) {
             download = new WWW(_toDownload);
         } else if(Application.platform == RuntimePlatform.OSXWebPlayer
         || Application.platform == RuntimePlatform.WindowsWebPlayer) {
@@ -34,14 +34,17 @@ public class AssetDownload : IQuery<AssetBundle> {
             download = new WWW("file://" + Application.dataPath + "/../AssetBundles/" + _toDownload);
         }
 
-        // On platforms other than the web player and editor, download stays null and the error
-        // check below dereferences it.
+        // On platforms other than the web player and editor a plain name has no location, which
+        // is reported as an error.
+        if(download == null) {
+            if(OnError != null) OnError("No asset bundle location for " + _toDownload + " on " + Application.platform);
+            yield break;
+        }
         yield return download;
 
-        // OnConnected is reached when there is no error, and also when there is an error but no
-        // OnError handler is set.
-        if(!string.IsNullOrEmpty(download.error) && OnError != null) {
-            OnError(download.error);
+        // OnConnected is reached only when there is no error.
+        if(!string.IsNullOrEmpty(download.error)) {
+            if(OnError != null) OnError(download.error);
         }else if(OnConnected != null){
             OnConnected(download.assetBundle);
 

@@ -115,8 +115,8 @@ public class CameraPanorama : MonoBehaviour, IState {
 		if(!Settings.PanoramaActive || Input.touchCount > 0){
 			if(!IsLastTarget()){
 				SetLastTarget();
+				return;
 			}
-			return;
 		}
 
 		if(internalState == InternalState.Moving){

@@ -27,6 +27,7 @@ public class ConnectionComponent : MonoBehaviour {
     /// <param name="query">Query.</param>
     public void BeginQuery<T>(IQuery<T> query, EndQuery<T> onDone) {
         _currentState = ConnectionState.Connecting;
+        _timer = 0f;
         // The caller's callback is added before the internal one, so onDone runs before the state
         // becomes Done.
         query.OnConnected += onDone;
@@ -42,8 +43,8 @@ public class ConnectionComponent : MonoBehaviour {
     }
 
     /// <summary>
-    /// Connecting switches to Done either on success or once the timer passes _timeout seconds; the
-    /// timer is never reset.
+    /// Connecting switches to Done either on success or once the timer passes _timeout seconds; each
+    /// query starts the timer from zero.
     /// </summary>
     private void Update() {
         if(_currentState == ConnectionState.Connecting) {

@@ -120,8 +120,8 @@ public class CreditsTextBuilder : MonoBehaviour
 				
 				LinkButton lb = new LinkButton();
 				lb.index = body.IndexOf("<link:");
-				// First '>' in the whole body, so the tag must be the first '>' in the text.
-				int end = body.IndexOf('>') ;
+				// First '>' after the tag's start.
+				int end = body.IndexOf('>', lb.index) ;
 				string linkTag = body.Substring(lb.index, end - lb.index);
 				
 				string[] linkParts = linkTag.Split(';');

@@ -87,8 +87,8 @@ public class DragScroll : MonoBehaviour {
 			// one.
 			if (offset < -dragThreshold) {
 				if (scrollList.SnappedItem.Index == scrollList.Count - 1) {
-					// dragPerformed stays false here, so OnDone can fire on every frame of a
-					// continued drag.
+					// dragPerformed is set, so OnDone fires once a drag.
+					dragPerformed = true;
 					if (OnDone != null) OnDone();
 				} else {
 					

@@ -46,6 +46,7 @@ public class FPSDisplay : MonoBehaviour
         {
             // Figure out the color
             float fps = accum / frames;
+            fpsText = fps.ToString("F2") + " FPS";
 
             // Below 10 is red, 10 up to 30 is yellow, and 30 or more is green.
             if (fps < 10)

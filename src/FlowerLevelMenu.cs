@@ -84,8 +84,8 @@ public class FlowerLevelMenu : MonoBehaviour {
 			
 			for (int i = 0; i < levelsToShow.Count; i++) {
 				FunParkLevelSetting data = levelsToShow[i];
-				// Index starts at 0 for every page, so each chunk writes into the first items.
-				FlowerLevelItem item = levelItems[i];
+				// Each chunk writes into the items of its own page.
+				FlowerLevelItem item = levelItems[chunk * numPerPage + i];
 				item.SetData(data);
 			}
 		}

@@ -25,7 +25,8 @@ public class GameComponent : MonoBehaviour, IGame
             Localization.LoadLanguage("en");
         }
 
-        Destroy(Camera.main.gameObject);
+        // Removed at once, so Camera.main below is the level's own camera.
+        DestroyImmediate(Camera.main.gameObject);
 
         // For all sprites, make sure that the game camera is part of it (UI sprites already has it)
         foreach (SpriteBase sprite in FindObjectsOfType(typeof(SpriteBase)) as SpriteBase[])

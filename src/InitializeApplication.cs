@@ -36,13 +36,13 @@ public class InitializeApplication : MonoBehaviour {
 	private IEnumerator FixMenu() {
 		// Walks backwards so RemoveAt does not shift unvisited entries.
 		for (int i = startScreenMainAnimator.popUpAnimations.Count - 1; i >= 0; i--) {
-			if (startScreenMainAnimator.popUpAnimations[i].name.Contains("GameCenter")) {
+			if (startScreenMainAnimator.popUpAnimations[i] != null && startScreenMainAnimator.popUpAnimations[i].name.Contains("GameCenter")) {
 				Destroy(startScreenMainAnimator.popUpAnimations[i]);
 				startScreenMainAnimator.popUpAnimations.RemoveAt(i);	
 				continue;
 			}
 			// Buy buttons are dropped in the game app build.
-			if (PublishVersion.appType == PublishVersion.VERSION.GAME && startScreenMainAnimator.popUpAnimations[i].name.Contains("Buy")) {
+			if (PublishVersion.appType == PublishVersion.VERSION.GAME && startScreenMainAnimator.popUpAnimations[i] != null && startScreenMainAnimator.popUpAnimations[i].name.Contains("Buy")) {
 				Destroy(startScreenMainAnimator.popUpAnimations[i]);
 				startScreenMainAnimator.popUpAnimations.RemoveAt(i);
 			} else if (startScreenMainAnimator.popUpAnimations[i] == null) {

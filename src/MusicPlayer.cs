@@ -42,8 +42,8 @@ public class MusicPlayer : MonoBehaviour {
 		{
 			this.Play(this.playOnEnabled.playOnEnable, this.playOnEnabled.loop);
 			this.FadeIn(this.playOnEnabled.fadeTime);
-			// This sets full volume immediately, which overrides the fade just started.
-			this.SetVolume(1f);
+			// Starts silent, so the fade just started rises from zero.
+			this.SetVolume(0f);
 			this.playOnEnabled = null;
 		}
 	}

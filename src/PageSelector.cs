@@ -101,7 +101,7 @@ public class PageSelector : MonoBehaviour
 	
 	/// <summary>
 	/// Destroys old clones from index 1, keeping pageMarkerButton as marker 0, then clones one
-	/// marker per page.
+	/// marker per page; one page or none hides the buttons and keeps no markers.
 	/// </summary>
 	public void CreatePageButtons()
 	{
@@ -112,6 +112,8 @@ public class PageSelector : MonoBehaviour
 				Destroy(markers[i].gameObject);
 				markers[i] = null;
 			}
+			// The old markers are gone; a list of several pages makes new ones below.
+			markers = null;
 		}
 		
 		if (scrollList.items.Count <= 1)
@@ -126,6 +128,15 @@ public class PageSelector : MonoBehaviour
 		}
 		else
 		{
+			// Shown again after an earlier list of one page hid them.
+			navigateForwardButton.controlIsEnabled = true;
+			navigateBackButton.controlIsEnabled = true;
+			pageMarkerButton.controlIsEnabled = true;
+			
+			navigateBackButton.renderer.enabled = displayButtons;
+			navigateForwardButton.renderer.enabled = displayButtons;
+			pageMarkerButton.renderer.enabled = true;
+			
 			markers = new UIButton[scrollList.Count];
 			
 			for (int i = 0; i < scrollList.items.Count; i++)

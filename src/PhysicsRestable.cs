@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using System.Globalization;
 using System.Text;
 
 /// <summary>
@@ -15,9 +16,9 @@ public class PhysicsRestable : MonoBehaviour
     {
         foreach(Transform trans in transform)
         {
-            // Each line is position and euler angles as Vector3 strings joined by a pipe, e.g.
-            // "(1.0, 2.0, 0.0)|(0.0, 0.0, 90.0)".
-            writer.WriteLine(trans.position.ToString() + "|" + trans.eulerAngles.ToString());
+            // Each line is position and euler angles as Vector3 strings, at full precision, joined
+            // by a pipe, e.g. "(1.25, 2, 0)|(0, 0, 90)".
+            writer.WriteLine(trans.position.ToString("R") + "|" + trans.eulerAngles.ToString("R"));
         }
     }
 	
@@ -43,13 +44,13 @@ public class PhysicsRestable : MonoBehaviour
         using(var reader = new StringReader(realPositions)){
             foreach(Transform trans in transform){
                 // The parentheses are stripped so that each comma-separated component parses as a
-                // float.
+                // float, written with a point whatever the culture.
                 var line = reader.ReadLine().Replace("(", string.Empty).Replace(")", string.Empty);
                 var splits = line.Split(new [] { '|'});
                 var positionsSplits = splits[0].Split(new [] { ',' });
-                trans.position = new Vector3(float.Parse(positionsSplits[0]), float.Parse(positionsSplits[1]), float.Parse(positionsSplits[2]));
+                trans.position = new Vector3(float.Parse(positionsSplits[0], CultureInfo.InvariantCulture), float.Parse(positionsSplits[1], CultureInfo.InvariantCulture), float.Parse(positionsSplits[2], CultureInfo.InvariantCulture));
                 var rotSplits = splits[1].Split(new [] { ',' });
-                trans.eulerAngles = new Vector3(float.Parse(rotSplits[0]), float.Parse(rotSplits[1]), float.Parse(rotSplits[2]));
+                trans.eulerAngles = new Vector3(float.Parse(rotSplits[0], CultureInfo.InvariantCulture), float.Parse(rotSplits[1], CultureInfo.InvariantCulture), float.Parse(rotSplits[2], CultureInfo.InvariantCulture));
             }
         }
     }

@@ -26,7 +26,7 @@ public class PickAllFlowers : IWinCondition
             {
                 if (spawnPoint.spawns.Length > 0)
                 {
-                    return true;
+                    return false;
                 }
             }
         }

@@ -91,8 +91,11 @@ public class Projectile : MonoBehaviour {
 		renderer.enabled = true;
 		collider.enabled = true;
 		descendSoundPlayed = false;
+		// The offscreen time counts from this launch.
+		outsideScreen = 0.0f;
 		rigidbody.WakeUp();
 		// A new trail is created on each launch. ReturnTrail detaches and releases the old one.
+		ReturnTrail();
 		CreateTrail();
 	}
 	
@@ -239,7 +242,8 @@ public class Projectile : MonoBehaviour {
 				{
 					a.HitByProjectile(this);
 					
-					if(!isSniper)
+					// A Body on the same object has already broken the projectile.
+					if(!isSniper && b == null)
 						DestroyWithEffect(other.transform.position);
 				}
 					

@@ -43,12 +43,13 @@ public class ProjectileCluster : Projectile {
 			return;
 		
 		Camera.main.GetComponent<CameraShake>().ShakeClusterCollision();
-		// One tap bursts every cluster in the scene, not just the one that was tapped.
+		// One tap bursts every launched cluster in the scene, not just the one that was tapped.
 		Object[] objects = GameObject.FindSceneObjectsOfType( typeof( ProjectileCluster) );
 
 		foreach (ProjectileCluster item in objects)
 		{
-			item.Fire();
+			if (item.isUsed)
+				item.Fire();
 		}
 	}
 	

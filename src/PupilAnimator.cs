@@ -38,7 +38,7 @@ public class PupilAnimator : MonoBehaviour
 	{
 		// Picks an offset of up to _radius on each axis from the rest position; with radius 0.05 a
 		// point may be 0.05 off in both x and y.
-		_currentMovePoint = _initialPosition + new Vector3((Random.value * 2.0f - 1.0f) * _radius, (Random.value * 2.0f - 1.0f) * _radius, _initialPosition.z);
+		_currentMovePoint = _initialPosition + new Vector3((Random.value * 2.0f - 1.0f) * _radius, (Random.value * 2.0f - 1.0f) * _radius, 0.0f);
 		_timer = Random.Range(_minIdleTime, _maxIdleTime);
 	}
 	

@@ -8,13 +8,14 @@ public class RateButton : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		// Each child button independently has a 50% chance of being disabled, so both, one or
-		// neither may stay enabled.
+		// One of the two child buttons, chosen at random, stays enabled; the other is disabled.
 		UIButton[] buttons = GetComponentsInChildren<UIButton>();
+		int shown = Random.Range(0, 2);
+		int child = 0;
       
 		foreach(UIButton button in buttons)
 		{
-			if (Random.Range(0, 2) == 0)
+			if (button.transform.parent == transform && child++ != shown)
 			{
 				button.SetControlState(UIButton.CONTROL_STATE.DISABLED);
 			}

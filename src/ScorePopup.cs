@@ -73,11 +73,10 @@ public class ScorePopup : MonoBehaviour
 
 		//Scale to big and small when screen is small
 		if(Screen.width == 480 && Screen.height == 320){
-			// Stopping by name ends only coroutines started by name; the one started below by
-			// IEnumerator is not stopped this way.
+			// Started by name, so a reused popup stops the delay of its last showing.
 			StopCoroutine("CompleteDelay");
 			gameObject.transform.localScale = Vector3.one * size * sizeFactor;
-			StartCoroutine(CompleteDelay(duration));
+			StartCoroutine("CompleteDelay", duration);
 		}
 		else {
 			//Scale as usual

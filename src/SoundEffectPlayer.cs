@@ -95,11 +95,7 @@ public class SoundEffectPlayer : MonoBehaviour {
 		}
 		else
 		{
-			// Mute changes are ignored while the channel is cooling down.
-			if (_channels[channel].Timer >= _channels[channel].Cooldown)
-			{
-				_channels[channel].enabled = enabled;
-			}
+			_channels[channel].enabled = enabled;
 		}
 	}
 

@@ -150,7 +150,7 @@ public class SpeedFlower : MonoBehaviour {
 		
 		if(currentModifier == 1 && currentModifierTarget == 1)
 		{
-			intervalInternal -= Time.fixedDeltaTime;
+			intervalInternal -= Time.deltaTime;
 			
 			if(intervalInternal < 0)
 			{

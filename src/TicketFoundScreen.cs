@@ -25,6 +25,9 @@ public class TicketFoundScreen : MonoBehaviour
 		Time.timeScale = 0.0f;
 		timeStamp = Time.realtimeSinceStartup;
 		changingScreen = false;
+		// Each showing waits its own display time before a touch closes it.
+		canContinue = false;
+		tapToContinue.renderer.enabled = false;
 		
 		SoundEffectPlayer.Instance.PlayWithCooldown(0.0f, pickupSound, SoundEffectChannels.Others);
 	}

@@ -42,7 +42,7 @@ public class TriggeredBoingComponent : MonoBehaviour
     void FixedUpdate()
     {
         // Returns to rest with a smooth time of 0.1 seconds.
-        transform.localPosition = Vector3.SmoothDamp(transform.localPosition, defaultPos, ref currentVelocity, 0.1f);
+        transform.position = Vector3.SmoothDamp(transform.position, defaultPos, ref currentVelocity, 0.1f);
     }
 
     void OnButtonPressed()

@@ -197,9 +197,9 @@ public class WinScreen : MonoBehaviour
 		while(current < goalScore)
 		{
 			scoreText.Text = ValueFormatter.formatScore(current);
-			// The value reaches the goal after animTime, which is half the sound length, of
-			// smoothed frame time. The final value is set after the loop.
-			current = (int)(Mathf.InverseLerp(0.0f, animTime, currentTime) * goalScore);
+			// The value goes from startScore to the goal over animTime, which is half the sound
+			// length, of smoothed frame time. The final value is set after the loop.
+			current = startScore + (int)(Mathf.InverseLerp(0.0f, animTime, currentTime) * (goalScore - startScore));
 			currentTime += Time.smoothDeltaTime;
 			yield return new WaitForSeconds(delayTimer);
 		}

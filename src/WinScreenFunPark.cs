@@ -21,6 +21,11 @@ public class WinScreenFunPark : MonoBehaviour
 	{
 		Vector3 originalPos = flower.transform.position;
 		GameObject lastObject = flower;
+		// With no flower picked the template is hidden too.
+		if(numFlowers == 0)
+		{
+			flower.SetActiveRecursively(false);
+		}
 		
 		// The template flower counts as the first, so numFlowers-1 copies are made.
 		for(int i = 1; i < numFlowers; i++)

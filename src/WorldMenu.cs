@@ -113,6 +113,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 	void OnDestroy()
 	{
 		Localization.OnLocalized -= OnLocalized;
+		GameBuyAPI.storeUnlockUpdateEvent -= StoreViewUpdate;
 	}
 
 	void OnLocalized()
@@ -307,7 +308,7 @@ public class WorldMenu : MonoBehaviour, IPageable
             {
 			    WorldVO worldVO = worldMenuItem.GetData();
 			
-			    if (worldVO.IsUnlocked)
+			    if (worldVO != null && worldVO.IsUnlocked)
 			    {
 				    GameSave.Instance.SetCurrentWorld(worldVO);
 				    menu.panelManager.BringIn(MenuController.LevelSelectPanelName);

@@ -167,6 +167,7 @@ public class GameJobsTests : LevelTest
 		Camera hud = GameObject.Find("Camera Hud").GetComponent<Camera>();
 		Assert.Equal("Untagged", hud.tag);
 		Assert.Equal("Camera Main", Camera.main.name);
+		Assert.Same(Camera.main, GameObject.Find("Pebble1").GetComponent<SpriteBase>().RenderCamera);
 		Assert.Single(Object.FindObjectsOfType(typeof(UIManager)));
 		Assert.Same(hud, UIManager.instance.uiCameras[1].camera);
 		Assert.NotEqual(0, UIManager.instance.uiCameras[1].mask & (1 << LayerType.HUD));

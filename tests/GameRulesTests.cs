@@ -63,6 +63,21 @@ public class GameRulesTests : LevelTest
 		Assert.False(Logged("Play/Forest_2/Loose"));
 	}
 
+	// A channel switched off within the cooldown of its last sound stays off until switched on.
+	[Fact]
+	public void SoundChannel_SwitchedOffRightAfterASound_StaysSilent()
+	{
+		AudioClip clip = Parts.Clip("Rumble");
+		SoundEffectPlayer.Instance.PlayWithCooldown(1f, clip, SoundEffectChannels.Rolling);
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, false);
+		Run("wait 1.5");
+		SoundEffectPlayer.Instance.PlayWithCooldown(1f, clip, SoundEffectChannels.Rolling);
+		Assert.Single(EngineHost.Log, l => l == "[audio] Rumble");
+		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, true);
+		SoundEffectPlayer.Instance.PlayWithCooldown(1f, clip, SoundEffectChannels.Rolling);
+		Assert.Equal(2, EngineHost.Log.FindAll(l => l == "[audio] Rumble").Count);
+	}
+
 	[Fact]
 	public void PebblesLeft_ScoreOneByOne_VanishAndShowOnTheWinScreen()
 	{

@@ -14,7 +14,7 @@ public abstract class GameTest : IDisposable
 		EngineHost.Reset();
 		EngineHost.Echo = false;
 		PlayerPrefs.FilePath = _prefs;
-		CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+		CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
 		Time.timeScale = 1f;
 		// Each test loads its language and edition afresh, as a new start of the game does.
 		Localization.isReady = false;

@@ -1,6 +1,7 @@
 // Job 22: the library calls that no scene holds, each through its own code.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -40,17 +41,38 @@ public class LibraryTests : GameTest
 	}
 
 	[Fact]
-	public void PhysicsRestableSnapshotsItsChildren()
+	public void AssetDownload_APlainNameHasNoPlaceOnAPhone_AndIsAnError()
 	{
-		PhysicsRestable restable = new GameObject("Stack").AddComponent<PhysicsRestable>();
+		AssetDownload download = new AssetDownload("bundle");
+		string error = null;
+		download.OnError = e => error = e;
+		new GameObject("Connection").AddComponent<ConnectionComponent>().BeginQuery(download, bundle => Assert.Fail("connected"));
+		EngineHost.Step(2);
+		Assert.Contains("bundle", error);
+	}
+
+	private class Restable : PhysicsRestable
+	{
+		public void Place() { PlaceObjects(); }
+	}
+
+	// A snapshot taken and put back where the decimal separator is a comma.
+	[Fact]
+	public void PhysicsRestableSnapshotsItsChildren_AndPutsThemBack()
+	{
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		Restable restable = new GameObject("Stack").AddComponent<Restable>();
 		new GameObject("A").transform.parent = restable.transform;
 		GameObject b = new GameObject("B");
 		b.transform.parent = restable.transform;
-		b.transform.position = new Vector3(1f, 2f, 0f);
+		b.transform.position = new Vector3(1.25f, 2f, 0f);
 		StringWriter writer = new StringWriter();
 		restable.SaveToFile(writer);
 		restable.LoadFromFile(new StringReader(writer.ToString()));
-		Assert.Equal(new[] { "(0.0, 0.0, 0.0)|(0.0, 0.0, 0.0)", "(1.0, 2.0, 0.0)|(0.0, 0.0, 0.0)", "" }, restable.realPositions.Split(Environment.NewLine));
+		Assert.Equal(new[] { "(0, 0, 0)|(0, 0, 0)", "(1.25, 2, 0)|(0, 0, 0)", "" }, restable.realPositions.Split(Environment.NewLine));
+		b.transform.position = Vector3.zero;
+		restable.Place();
+		Assert.Equal(new Vector3(1.25f, 2f, 0f), b.transform.position);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 // The menu jobs of JOBS.md (1-8, 14-18, 21), one test each, played through the start's commands.
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -220,7 +221,7 @@ public class MenuJobsTests : MenuTest
 		Assert.False(Logged("[scene] adding Loading"));
 		Run("swipe -200", "swipe -60");
 		Assert.True(Logged("[audio] Swipe"));
-		Assert.True(Logged("[scene] adding Loading"));
+		Assert.Single(EngineHost.Log, l => l == "[scene] adding Loading");
 	}
 
 	[Fact]
@@ -230,6 +231,7 @@ public class MenuJobsTests : MenuTest
 		Assert.Equal(new Vector3(0f, -100f, 10f), GameObject.Find("Logo").GetComponent<EZScreenPlacement>().screenPos);
 		Run("wait 1.1", "tap Splash", "wait 1");
 		Assert.InRange(Find<FPSDisplayScript>().lastFPS, 55, 65);
+		Assert.Equal("60.00 FPS", typeof(FPSDisplay).GetField("fpsText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<FPSDisplay>()));
 		Assert.Equal(0.8f, GameObject.Find("Logo").transform.localScale.x, 3);
 		Assert.Contains("Version=\"V 0.42 (10)\"", Device.Show());
 		Run("tap Store");

@@ -71,6 +71,50 @@ public class MenuRulesTests : MenuTest
 	}
 
 	[Fact]
+	public void MainMenu_DropsAMissingPopUpEntry_AndLaysOutTheRest()
+	{
+		Start("Splash");
+		EngineHost.SceneBuilder = name =>
+		{
+			Scenes.Build(name);
+			if (name == "MainMenu") Find<MainMenuAnimator>().popUpAnimations.Insert(2, null);
+		};
+		Run("wait 1.1", "tap Splash", "wait 0.1");
+		Assert.DoesNotContain(null, Find<MainMenuAnimator>().popUpAnimations);
+		Assert.Equal(7.1f, GameObject.Find("Settings").transform.localPosition.x, 3);
+	}
+
+	// The rate button shows one of its two children, whichever it is, at every start.
+	[Fact]
+	public void MainMenu_TheRateButtonShowsOneOfItsTwoChildren()
+	{
+		ToMenu();
+		for (int i = 0; i < 8; i++)
+		{
+			EngineHost.LoadScene("MainMenu", false);
+			EngineHost.Step(2);
+			UIButton[] children = { GameObject.Find("RateStars").GetComponent<UIButton>(), GameObject.Find("RateHeart").GetComponent<UIButton>() };
+			Assert.Single(children, b => b.controlState == UIButton.CONTROL_STATE.NORMAL);
+			Assert.Equal(UIButton.CONTROL_STATE.NORMAL, GameObject.Find("Rate").GetComponent<UIButton>().controlState);
+		}
+	}
+
+	// Forest fills two pages of levels, Cave one: the page buttons go with the one page and come
+	// back with the two.
+	[Fact]
+	public void LevelSelect_PageButtonsFollowTheWorldsPageCount()
+	{
+		PlayerPrefs.SetString("APP_TYPE", "GAME");
+		PlayerPrefs.SetInt("world_Cave_isUnlocked", 1);
+		ToMenu("tap Play", "wait 0.1", "tap ItemForest(Clone)", "key Escape", "tap ItemCave(Clone)");
+		Assert.False(GameObject.Find("Level/Navigation/Next").renderer.enabled);
+		Run("key Escape", "tap ItemForest(Clone)");
+		Assert.True(GameObject.Find("Level/Navigation/Next").renderer.enabled);
+		Run("tap Level/Navigation/Next", "wait 1");
+		Assert.Equal(1, Find<LevelMenu>().GetComponentInChildren<PageSelector>().scrollList.SnappedItem.Index);
+	}
+
+	[Fact]
 	public void MainMenu_OpensThePanelKeptFromBefore()
 	{
 		PersistantGameData.Instance.SetValue(MenuController.InitialPanelKey, MenuController.LevelSelectPanelName);

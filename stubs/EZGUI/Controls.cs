@@ -87,6 +87,8 @@ public class UIButton : AutoSpriteControlBase
 
 	private CONTROL_STATE _controlState;
 
+	public CONTROL_STATE controlState { get { return _controlState; } }
+
 	public void SetControlState(CONTROL_STATE s)
 	{
 		_controlState = s;

@@ -97,6 +97,12 @@ namespace UnityEngine
 		{
 			return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 		}
+
+		public string ToString(string format)
+		{
+			System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
+			return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+		}
 	}
 
 	public struct Quaternion
