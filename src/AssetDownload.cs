@@ -24,7 +24,7 @@ public class AssetDownload : IQuery<AssetBundle> {
 
     public IEnumerator Begin() {
         WWW download = null;
-        if(_toDownload.IndexOf("file://") == 0 || _toDownload.IndexOf("http://") == 0 || _toDownload.IndexOf("https://") == 0) {
+        if(_toDownload.IndexOf("file://") == 0 || _toDownload.IndexOf("http://") == 0) {
             download = new WWW(_toDownload);
         } else if(Application.platform == RuntimePlatform.OSXWebPlayer
         || Application.platform == RuntimePlatform.WindowsWebPlayer) {
