@@ -13,7 +13,7 @@ public class Attacker : MonoBehaviour {
 	public int numProjectiles = 3;
 	
 	public Projectile projectilePrefab;
-	Projectile[] list;
+	Projectile[] projectiles;
 	
 	float powerModifier = 1.0f;
 	
@@ -33,29 +33,29 @@ public class Attacker : MonoBehaviour {
 		
 		// Projectiles are created once and reused. They are parked at (1000,1000,1000) with
 		// kinematic bodies until Fire.
-		list = new Projectile[numProjectiles];
+		projectiles = new Projectile[numProjectiles];
 		for(int i=0; i < numProjectiles; ++i)
 		{
-			list[i] = Instantiate(projectilePrefab, Vector3.one * 1000, Quaternion.identity) as Projectile;
+			projectiles[i] = Instantiate(projectilePrefab, Vector3.one * 1000, Quaternion.identity) as Projectile;
 			float newScale = Random.Range(minSize, maxSize);
-			list[i].transform.localScale = new Vector3(newScale, newScale, 1.0f);
-			list[i].rigidbody.isKinematic = true;
+			projectiles[i].transform.localScale = new Vector3(newScale, newScale, 1.0f);
+			projectiles[i].rigidbody.isKinematic = true;
 		}
 	}
 	
 	/// <summary>
-	/// Must run after Start, because list is only allocated there.
+	/// Must run after Start, because projectiles is only allocated there.
 	/// </summary>
 	public void Restart()
 	{
 		for(int i=0; i < numProjectiles; ++i)
 		{
 			float newScale = Random.Range(minSize, maxSize);
-			list[i].transform.position = Vector3.one * 1000;
-			list[i].transform.localScale = new Vector3(newScale, newScale, 1.0f);
-			list[i].rigidbody.isKinematic = true;
-			list[i].OnRestart();
-			foreach(Renderer r in list[i].GetComponentsInChildren<Renderer>())
+			projectiles[i].transform.position = Vector3.one * 1000;
+			projectiles[i].transform.localScale = new Vector3(newScale, newScale, 1.0f);
+			projectiles[i].rigidbody.isKinematic = true;
+			projectiles[i].OnRestart();
+			foreach(Renderer r in projectiles[i].GetComponentsInChildren<Renderer>())
 				r.enabled = false;
 		}
 	}
@@ -66,10 +66,10 @@ public class Attacker : MonoBehaviour {
 		position.z = 2.0f;
 		for(int i=0; i < numProjectiles; ++i)
 		{
-			list[i].rigidbody.isKinematic = false;
-			list[i].rigidbody.velocity = Vector3.zero;
+			projectiles[i].rigidbody.isKinematic = false;
+			projectiles[i].rigidbody.velocity = Vector3.zero;
 			
-			list[i].transform.position = position;
+			projectiles[i].transform.position = position;
 			
 			float angle = Random.Range(minSpread, maxSpread);
 			
@@ -79,20 +79,20 @@ public class Attacker : MonoBehaviour {
 			fireDirection.Normalize();
 			Vector3 vel = fireDirection * Random.Range(minHeight, maxHeight) * powerModifier;
 			
-			list[i].rigidbody.AddForce(vel, ForceMode.Impulse);
+			projectiles[i].rigidbody.AddForce(vel, ForceMode.Impulse);
 			
 			// Add torque to make the rotation more interesting.
 			Vector3 torqueDir = Random.Range(0, 2) == 0 ? Vector3.forward : Vector3.back;
 			// The int overload of Random.Range excludes its upper bound, so the magnitude is 2 to
 			// 9 and the torque direction is a 0 or 1 pick.
 			float torqueMag = Random.Range(2, 10);
-			list[i].rigidbody.AddTorque(torqueDir * torqueMag, ForceMode.Impulse);
+			projectiles[i].rigidbody.AddTorque(torqueDir * torqueMag, ForceMode.Impulse);
 						
-			list[i].OnAttack();
+			projectiles[i].OnAttack();
 		}
 		
 		// Returns the pooled array itself, so callers share these instances.
-		return list;
+		return projectiles;
 	}
 	
 }

@@ -15,7 +15,7 @@ public class FlowerMoveState : MonoBehaviour
 	
 	private float moodCounter;
 	
-	private float colliderSize;
+	private float colliderHalfHeight;
 	
 	private Transform moveTransform;
 	
@@ -27,7 +27,7 @@ public class FlowerMoveState : MonoBehaviour
 		moveTransform = flower.transform;
 		// Half the collider height keeps a walking flower resting on the ground rather than sunk
 		// into it.
-		colliderSize = flower.GetComponent<Collider>().bounds.size.y * 0.5f;
+		colliderHalfHeight = flower.GetComponent<Collider>().bounds.size.y * 0.5f;
 		
 		// Hoover follows a two-point path from the start position to one unit above it. Every
 		// other type follows the child TweenPath at moveSpeedModifier.
@@ -90,7 +90,7 @@ public class FlowerMoveState : MonoBehaviour
 			// hit, the flower keeps its earlier position.
 			if(Physics.Raycast(pos , Vector3.down, out hit, 100, layerMask))
 			{
-				moveTransform.position = hit.point + (Vector3.up * colliderSize);
+				moveTransform.position = hit.point + (Vector3.up * colliderHalfHeight);
 			}
 			
 			Debug.DrawLine(pos, pos + (Vector3.down * 100), Color.red);

@@ -14,7 +14,7 @@ public class FunParkRoundController : IRoundController
 
 	private bool active;
 	private bool gameEnded;
-	private bool delayFinnish;
+	private bool delayingFinish;
 
 	private Pebble rollingPebble;
 	private SmoothFollow _smoothFollowCam;
@@ -27,7 +27,7 @@ public class FunParkRoundController : IRoundController
 		_onRoundDone = onRoundDone;
 
 		// Subscribed once in the constructor and never removed.
-		flowerManager.onFlowerPicked += OnEvent;
+		flowerManager.onFlowerPicked += OnFlowerPicked;
 		flowerManager.onAllFlowersPicked += OnAllPicked;
 		
 		foreach(var p in pebbles)
@@ -43,7 +43,7 @@ public class FunParkRoundController : IRoundController
 	{
 		active = false;
 		gameEnded = false;
-		delayFinnish = false;
+		delayingFinish = false;
 	}
 	
 	private void OnPebbleStarted(Pebble p)
@@ -57,7 +57,7 @@ public class FunParkRoundController : IRoundController
 		}
 	}
 	
-	private void OnEvent()
+	private void OnFlowerPicked()
 	{
 		if(!gameEnded)
 		{
@@ -80,14 +80,14 @@ public class FunParkRoundController : IRoundController
 		{
 			timeoutTimer += Time.smoothDeltaTime;
 			
-			if(!delayFinnish)
+			if(!delayingFinish)
 			{
 				// With the pebble off screen, the timer goes to 7.5 and the wait becomes 0.5. The
 				// round ends once the timer passes 8.5, about one second later.
 				if(!rollingPebble.renderer.isVisible)
 				{
 					timeoutTimer = timeout - 0.5f;
-					delayFinnish = true;
+					delayingFinish = true;
 					delayTime = 0.5f;
 				}
 				
@@ -98,7 +98,7 @@ public class FunParkRoundController : IRoundController
 					if(rollingPebble.renderer.isVisible)
 					{
 						rollingPebble.SetComplete();
-						delayFinnish = true;
+						delayingFinish = true;
 						delayTime = 2;
 					}
 					else

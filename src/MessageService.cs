@@ -13,9 +13,9 @@ public static class MessageService
 	public static void SetInGameButtonsEnabled(bool enabled){
 		// Only objects tagged "AttackClick" are touched; their colliders are toggled rather than
 		// deactivating the objects, so they stay visible.
-		UnityEngine.GameObject[] settingsObjects = UnityEngine.GameObject.FindGameObjectsWithTag("AttackClick");
-		foreach(UnityEngine.GameObject settingsObject in settingsObjects){
-			UnityEngine.Collider c  = settingsObject.GetComponent<UnityEngine.Collider>();
+		UnityEngine.GameObject[] attackClickObjects = UnityEngine.GameObject.FindGameObjectsWithTag("AttackClick");
+		foreach(UnityEngine.GameObject attackClickObject in attackClickObjects){
+			UnityEngine.Collider c  = attackClickObject.GetComponent<UnityEngine.Collider>();
 			// Tagged objects without a collider are skipped.
 			if(c != null){
 				c.enabled = enabled;

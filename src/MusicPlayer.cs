@@ -27,7 +27,7 @@ public class MusicPlayer : MonoBehaviour {
 	
 	class PlayOnEnabled
 	{
-		public AudioClip playOnEnable;
+		public AudioClip clip;
 		public float fadeTime;
 		public bool loop;
 	}
@@ -40,7 +40,7 @@ public class MusicPlayer : MonoBehaviour {
 	{
 		if (this.playOnEnabled != null)
 		{
-			this.Play(this.playOnEnabled.playOnEnable, this.playOnEnabled.loop);
+			this.Play(this.playOnEnabled.clip, this.playOnEnabled.loop);
 			this.FadeIn(this.playOnEnabled.fadeTime);
 			// Starts silent, so the fade just started rises from zero.
 			this.SetVolume(0f);
@@ -97,7 +97,7 @@ public class MusicPlayer : MonoBehaviour {
 		else
 		{
 			playOnEnabled = new PlayOnEnabled();
-			playOnEnabled.playOnEnable = music;
+			playOnEnabled.clip = music;
 			playOnEnabled.loop = looping;
 			playOnEnabled.fadeTime = fadeInTime;
 		}

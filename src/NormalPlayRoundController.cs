@@ -47,7 +47,7 @@ public class NormalPlayRoundController : IRoundController
 		
 		foreach (var monster in _monsters)
 		{
-			monster.onKilled += OnMonsterHit;
+			monster.onKilled += OnMonsterKilled;
 		}
 	}
 	
@@ -70,22 +70,22 @@ public class NormalPlayRoundController : IRoundController
 	
 	/// <summary>
 	/// Pebble input is removed when every other monster is Normal, that is when no King or Prince
-	/// besides m1 is left.
+	/// besides killedMonster is left.
 	/// </summary>
-	private void OnMonsterHit(Monster m1)
+	private void OnMonsterKilled(Monster killedMonster)
 	{
-		bool allMonstersGone = false;
+		bool princeOrKingLeft = false;
 		
 		foreach (var monster in _monsters)
 		{
-			if (monster.type != MonsterType.Normal && monster != m1)
+			if (monster.type != MonsterType.Normal && monster != killedMonster)
 			{
-				allMonstersGone = true;
+				princeOrKingLeft = true;
 				break;
 			}
 		}
 		
-		if (!allMonstersGone)
+		if (!princeOrKingLeft)
 		{
 			//disable further clicks
 			removePebbleInput();

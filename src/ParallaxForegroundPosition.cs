@@ -9,21 +9,21 @@ public class ParallaxForegroundPosition : MonoBehaviour
 {
 	void Start () {
 		
-		bool destroyScript = false;
+		bool removeForeground = false;
 
         Level level = FindObjectOfType(typeof(Level)) as Level;
 		
 		// Both dimensions must be within the limit, so a 480x800 screen keeps the foreground.
 		if(Screen.width <= 480 && Screen.height <= 320)
 		{
-			destroyScript = true;
+			removeForeground = true;
 		}
         else if (level.type == LevelType.FunPark)
         {
-            destroyScript = true;
+            removeForeground = true;
         }
 		
-		if(destroyScript)
+		if(removeForeground)
 		{
 			Destroy(gameObject);
 		}

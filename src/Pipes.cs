@@ -22,16 +22,16 @@ public class Pipes : MonoBehaviour {
 	/// </summary>
 	public void InsertInto(PipesTube insertTube, Transform item)
 	{
-		PipesTube[] pipes = GetComponentsInChildren<PipesTube>();
+		PipesTube[] tubes = GetComponentsInChildren<PipesTube>();
 		
-		foreach(PipesTube pipe in pipes)
+		foreach(PipesTube tube in tubes)
 		{
-			if(pipe != insertTube)
+			if(tube != insertTube)
 			{
 				// The exit tube ignores collisions with the pebble for one second.
-				pipe.IgnoreItem(item.gameObject);
-				item.position = new Vector3(pipe.transform.position.x, pipe.transform.position.y, item.transform.position.z);
-				var vel = item.rigidbody.velocity.magnitude * pipe.transform.up;
+				tube.IgnoreItem(item.gameObject);
+				item.position = new Vector3(tube.transform.position.x, tube.transform.position.y, item.transform.position.z);
+				var vel = item.rigidbody.velocity.magnitude * tube.transform.up;
 				item.rigidbody.velocity = vel;
 				if(soundEnabled)
 				{

@@ -15,7 +15,7 @@ public class PoolComponent : MonoBehaviour {
 	/// <summary>
 	/// Must run before any Aquire or Restart, since pool is null until then.
 	/// </summary>
-	public void FillPool(GameObject go,int size)
+	public void FillPool(GameObject prefab,int size)
 	{
 		root = GameObject.Find("POOL");
 		if(root == null)
@@ -29,9 +29,9 @@ public class PoolComponent : MonoBehaviour {
 		for(int i = 0; i < poolSize; i++ )
 		{
 			// Spawned far from the scene so unused copies stay out of view.
-			GameObject go2 = Instantiate(go,Vector3.one * 10000,Quaternion.identity) as GameObject;
-			go2.transform.parent = root.transform;
-			pool.Add(go2);
+			GameObject copy = Instantiate(prefab,Vector3.one * 10000,Quaternion.identity) as GameObject;
+			copy.transform.parent = root.transform;
+			pool.Add(copy);
 		}
 	}
 	

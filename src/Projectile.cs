@@ -28,7 +28,7 @@ public class Projectile : MonoBehaviour {
 	protected Transform _transform;
 	public bool isUsed = false;
 	
-	float outsideScreen;
+	float offscreenTime;
 	public List<GameObject> NoHitObjects;
 	
 	void Awake()
@@ -58,9 +58,9 @@ public class Projectile : MonoBehaviour {
 		// Picks a random frame in [0, NumOfGraphics) and pauses on it, giving a fixed random look.
 		if(NumOfGraphics > 0)
 		{
-			int rnd = Random.Range(0, NumOfGraphics);
+			int frame = Random.Range(0, NumOfGraphics);
 			sprite = GetComponent<PackedSprite>();
-			sprite.PlayAnim(0, rnd);
+			sprite.PlayAnim(0, frame);
 			sprite.PauseAnim();
 		}
 	}
@@ -69,8 +69,8 @@ public class Projectile : MonoBehaviour {
 	{
 		isUsed = false;
 		// Objects that also carry an Attachment keep their position and collider on restart.
-		Attachment a = GetComponent<Attachment>();
-		if (a == null)
+		Attachment attachment = GetComponent<Attachment>();
+		if (attachment == null)
 		{
 			_transform.position = Vector3.one * 1000;
 			collider.enabled = false;
@@ -92,7 +92,7 @@ public class Projectile : MonoBehaviour {
 		collider.enabled = true;
 		descendSoundPlayed = false;
 		// The offscreen time counts from this launch.
-		outsideScreen = 0.0f;
+		offscreenTime = 0.0f;
 		rigidbody.WakeUp();
 		// A new trail is created on each launch. ReturnTrail detaches and releases the old one.
 		ReturnTrail();
@@ -121,13 +121,13 @@ public class Projectile : MonoBehaviour {
 		// Check if object is outside screen
 		if(renderer.isVisible)
 		{
-			outsideScreen = 0.0f;
+			offscreenTime = 0.0f;
 		}else
 		{
 			// After more than 3 seconds offscreen the trail is released, but the projectile itself
 			// stays active.
-			outsideScreen += Time.deltaTime;
-			if(outsideScreen > 3.0)
+			offscreenTime += Time.deltaTime;
+			if(offscreenTime > 3.0)
 			{
 				ReturnTrail();
 			}
@@ -171,9 +171,9 @@ public class Projectile : MonoBehaviour {
 			SoundEffectPlayer.Instance.PlayWithCooldown(0.05f, onBreakSounds.GetRandom(), SoundEffectChannels.ProjectileBreak);
 		
 		// Dust effects come from pools rather than new instances.
-		PebbleExplosion peb = PrefabManager.Instance.ParticleDustPool.Aquire<PebbleExplosion>(gameObject.transform.position, Quaternion.Euler(0,0, Random.Range(0, 360)) );
-		peb.transform.localScale = Vector3.one;
-		peb.RunExplosion();
+		PebbleExplosion dust = PrefabManager.Instance.ParticleDustPool.Aquire<PebbleExplosion>(gameObject.transform.position, Quaternion.Euler(0,0, Random.Range(0, 360)) );
+		dust.transform.localScale = Vector3.one;
+		dust.RunExplosion();
 		ReturnTrail();
 		float size = 1;
 		if( sprite != null )
@@ -227,23 +227,23 @@ public class Projectile : MonoBehaviour {
 				if(other.gameObject.GetComponent<Projectile>())
 					return;
 				
-				Body b = other.gameObject.GetComponent<Body>();
-				if(b != null)
+				Body body = other.gameObject.GetComponent<Body>();
+				if(body != null)
 				{
-					b.ProjectileHit(damage, _transform.position, chain);
+					body.ProjectileHit(damage, _transform.position, chain);
 					
 					if(!isSniper)
 						DestroyWithEffect(other.transform.position);
 					
 				}
 				
-				Attachment a = other.gameObject.GetComponent<Attachment>();
-				if(a != null)
+				Attachment attachment = other.gameObject.GetComponent<Attachment>();
+				if(attachment != null)
 				{
-					a.HitByProjectile(this);
+					attachment.HitByProjectile(this);
 					
 					// A Body on the same object has already broken the projectile.
-					if(!isSniper && b == null)
+					if(!isSniper && body == null)
 						DestroyWithEffect(other.transform.position);
 				}
 					

@@ -58,8 +58,8 @@ public class ProjectileCluster : Projectile {
 		if(explodeSound != null)
 			SoundEffectPlayer.Instance.PlayWithCooldown(0.1f, explodeSound, SoundEffectChannels.Explosion);
 	
-		PebbleExplosion peb = PrefabManager.Instance.ParticleExplosionPool.Aquire<PebbleExplosion>(gameObject.transform.position, Quaternion.Euler(0,0, Random.Range(0, 360)) );
-		peb.RunExplosion();
+		PebbleExplosion explosion = PrefabManager.Instance.ParticleExplosionPool.Aquire<PebbleExplosion>(gameObject.transform.position, Quaternion.Euler(0,0, Random.Range(0, 360)) );
+		explosion.RunExplosion();
 		
 		Attacker att = GetComponent<Attacker>();
 		// The burst reuses an Attacker on this same object, so cluster prefabs need one.

@@ -49,17 +49,17 @@ public class ProjectileEye : Projectile {
 			
 			this.rigidbody.AddForce(forceDirection * bounceForce * bounceForceModifier, ForceMode.VelocityChange);
 			
-			Body b = other.gameObject.GetComponent<Body>();
-			Attachment a = other.gameObject.GetComponent<Attachment>();
+			Body body = other.gameObject.GetComponent<Body>();
+			Attachment attachment = other.gameObject.GetComponent<Attachment>();
 			
 			// A Body takes priority: an object with both components gets only ProjectileHit.
-			if(b != null)
+			if(body != null)
 			{
-				b.ProjectileHit(damage, this.transform.position, chain);
+				body.ProjectileHit(damage, this.transform.position, chain);
 			}
-			else if (a != null)
+			else if (attachment != null)
 			{
-				a.HitByProjectile(this);
+				attachment.HitByProjectile(this);
 			}
 			
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ProjectileTrail : MonoBehaviour {
-	bool releaseProjectile = false;
+	bool released = false;
 	TrailRenderer trailRenderer;
 	float releaseTime = 0.0f;
 	void Start () {
@@ -10,7 +10,7 @@ public class ProjectileTrail : MonoBehaviour {
 	
 	void Update () {
 		
-		if(releaseProjectile)
+		if(released)
 		{
 			releaseTime += Time.deltaTime;
 			// The trail object is destroyed 3 seconds after release, so trails outlive their
@@ -22,7 +22,7 @@ public class ProjectileTrail : MonoBehaviour {
 	
 	public void Release()
 	{
-		releaseProjectile = true;
+		released = true;
 		trailRenderer.enabled = false;
 	}
 }

@@ -155,7 +155,7 @@ public class SpawnPoint : MonoBehaviour
 		float offset = 0f;
 		foreach (var pebble in ReOrder(spawns))
 		{
-			var layer = 1 << LayerMask.NameToLayer("GroundCollision");
+			var groundMask = 1 << LayerMask.NameToLayer("GroundCollision");
 			if (i == 1)
             {
 				offset += spawnOffset * 1.5f;
@@ -166,7 +166,7 @@ public class SpawnPoint : MonoBehaviour
             }
 			
 			RaycastHit hitInfo;
-			if (Physics.Raycast(transform.position + (Vector3.up * 2f) + (Vector3.right * offset), Vector3.down, out hitInfo, 100f, layer))
+			if (Physics.Raycast(transform.position + (Vector3.up * 2f) + (Vector3.right * offset), Vector3.down, out hitInfo, 100f, groundMask))
 			{
 				// Pebbles without ground below are not moved and add no spawn point.
 				pebble.transform.position = new Vector3(hitInfo.point.x, hitInfo.point.y, -4);
@@ -191,11 +191,11 @@ public class SpawnPoint : MonoBehaviour
 		pebble.transform.parent = null;
 		
 		// Launch direction and spin flip with the sign of spawnOffset.
-		Vector3 right = spawnOffset > 0f ? new Vector3(-1f, 0.5f, 0f) : new Vector3(1f, 0.5f, 0f); 
-		Vector3 dir = spawnOffset > 0f ? Vector3.forward : Vector3.back;
+		Vector3 launchDirection = spawnOffset > 0f ? new Vector3(-1f, 0.5f, 0f) : new Vector3(1f, 0.5f, 0f); 
+		Vector3 spinAxis = spawnOffset > 0f ? Vector3.forward : Vector3.back;
 
-		pebble.transform.rigidbody.AddForce(right * 130, ForceMode.Impulse);
-		pebble.transform.rigidbody.AddTorque(dir * 90, ForceMode.Impulse);
+		pebble.transform.rigidbody.AddForce(launchDirection * 130, ForceMode.Impulse);
+		pebble.transform.rigidbody.AddTorque(spinAxis * 90, ForceMode.Impulse);
 		
 		StartCoroutine("MakeReady");
 	}

@@ -21,11 +21,11 @@ public class TriggeredBoingComponent : MonoBehaviour
         defaultPos = transform.position;
 
 		// Instantiate Button
-		GameObject gobject  = GameObject.Instantiate(clickButton, Vector3.zero, Quaternion.identity) as GameObject;
-		gobject.transform.parent = transform;
-		gobject.transform.localPosition = Vector3.back*2;
+		GameObject buttonObject  = GameObject.Instantiate(clickButton, Vector3.zero, Quaternion.identity) as GameObject;
+		buttonObject.transform.parent = transform;
+		buttonObject.transform.localPosition = Vector3.back*2;
 		
-		UIButton button = gobject.GetComponent<UIButton>();
+		UIButton button = buttonObject.GetComponent<UIButton>();
 		button.methodToInvoke = "OnButtonPressed";
 		button.scriptWithMethodToInvoke = this;
 		button.SetSize(20,20);

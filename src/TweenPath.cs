@@ -14,9 +14,9 @@ public partial class TweenPath : MonoBehaviour, IPathInterpolator {
 	}
 	
 	public void ZeroFirstLocalPosition(){
-		Transform platform_1 = transform.GetChild(0);
-		if(platform_1!=null)
-			platform_1.localPosition = Vector3.zero;
+		Transform firstPoint = transform.GetChild(0);
+		if(firstPoint!=null)
+			firstPoint.localPosition = Vector3.zero;
 	}
 	
 	void OnDrawGizmos(){

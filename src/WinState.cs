@@ -21,11 +21,11 @@ public class WinState : MonoBehaviour, IState {
 		hud.ingamePauseButton(true);
 
 		monsterHandler = FindObjectOfType(typeof(MonsterHandler)) as MonsterHandler;
-		int addBonus = 0;
-		int maxLifecycle = 0;
+		int pebblesLeft = 0;
+		int maxPebblesPerSpawn = 0;
 		foreach (var spawnPoint in FindObjectsOfType(typeof(SpawnPoint)) as SpawnPoint[]) {
 			// The largest spawn list sets how long to wait before the HUD appears.
-			maxLifecycle = Mathf.Max(maxLifecycle, spawnPoint.spawns.Length);
+			maxPebblesPerSpawn = Mathf.Max(maxPebblesPerSpawn, spawnPoint.spawns.Length);
 			float beforeScoreDelay = 0f;
 			foreach (var pebble in spawnPoint.GetOrderedList()) {
 				pebble.RemovePebbleClick();
@@ -33,7 +33,7 @@ public class WinState : MonoBehaviour, IState {
 				StartCoroutine(DelayedScore(beforeScoreDelay, pebble));
 				// Pebbles score 0.7 s apart in their spawn order.
 				beforeScoreDelay += 0.7f;
-				addBonus++;
+				pebblesLeft++;
 			}
 		}
 		SoundEffectPlayer.Instance.PlayWithCooldown(0.1f, 
@@ -43,7 +43,7 @@ public class WinState : MonoBehaviour, IState {
 		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk,false);
 		// The saved score adds 5000 per remaining pebble at once, matching the later popups, which
 		// add to ScoreManager only after a delay.
-		monsterHandler.levelState.Score = ScoreManager.Instance.Score + addBonus * 5000;
+		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * 5000;
 		int old = GameSave.Instance.SelectedLevel.Score;
 		// Medal of Honor requires kills at least equal to the level enemy count, and adds 20000.
 		bool allKilled = monsterHandler.levelState.TotalNumberOfMonstersKilled >= GameSave.Instance.SelectedLevel.NumberOfEnemies;
@@ -55,7 +55,7 @@ public class WinState : MonoBehaviour, IState {
 		}
 		// Example: 3 spawns give 3 x 1.2 + 1.2 = 4.8 s. This is independent of the 0.7 s score
 		// spacing.
-		float hudDelay = maxLifecycle == 0 ? 0 : maxLifecycle * 1.2f + 1.2f; // delay + group delay
+		float hudDelay = maxPebblesPerSpawn == 0 ? 0 : maxPebblesPerSpawn * 1.2f + 1.2f; // delay + group delay
 		StartCoroutine(DelayedHUD(hudDelay, old, allKilled));
 
 		// Unlock next level
