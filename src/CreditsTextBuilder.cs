@@ -52,8 +52,7 @@ public class CreditsTextBuilder : MonoBehaviour
 		{
 			get
 			{
-				SpriteText sprite = headerObject.GetComponentInChildren<SpriteText>();
-				return sprite;
+				return headerObject.GetComponentInChildren<SpriteText>();
 			}
 		}
 		
@@ -61,8 +60,7 @@ public class CreditsTextBuilder : MonoBehaviour
 		{
 			get
 			{
-				SpriteText sprite = bodyObject.GetComponentInChildren<SpriteText>();
-				return sprite;
+				return bodyObject.GetComponentInChildren<SpriteText>();
 			}
 		}
 	}
@@ -135,9 +133,9 @@ public class CreditsTextBuilder : MonoBehaviour
 				linkList.Add(lb);
 				// Subtracts the color code lengths inserted by earlier links so the index counts
 				// visible characters.
-				int BccTagSize = (extraIndex * defaultColor.ToString().Length);
-				BccTagSize += ((extraIndex++ ) * linkColor.ToString().Length);
-				lb.index += (CalculateOffset(body.Substring(0, lb.index)) - BccTagSize);
+				int insertedColorCodeLength = (extraIndex * defaultColor.ToString().Length);
+				insertedColorCodeLength += ((extraIndex++ ) * linkColor.ToString().Length);
+				lb.index += (CalculateOffset(body.Substring(0, lb.index)) - insertedColorCodeLength);
 			}
 			// Leading default color so text before the first link is not link-colored.
 			body = defaultColor.ToString() + body;

@@ -16,7 +16,7 @@ public class DragScroll : MonoBehaviour {
 	
 	private bool dragging = false;
 	private bool dragPerformed = false;
-	float mousePosX;
+	float dragStartX;
 	public VoidDelegate OnDone;
 	
 	void Awake() {
@@ -46,13 +46,13 @@ public class DragScroll : MonoBehaviour {
 			if (!dragging && Input.GetMouseButtonDown(0)) {
 				dragging = true;
 				dragPerformed = false;
-				mousePosX = Input.mousePosition.x;
+				dragStartX = Input.mousePosition.x;
 			}
 			
 			// Each press triggers at most one page step; dragPerformed blocks repeats until
 			// release or a new touch.
 			if (dragging && !dragPerformed) {
-				float offset = Input.mousePosition.x - mousePosX;
+				float offset = Input.mousePosition.x - dragStartX;
 				ScrollLogic(offset);
 			}
 			
@@ -67,12 +67,12 @@ public class DragScroll : MonoBehaviour {
 				switch (touch.phase) {
 				case TouchPhase.Began:
 					dragPerformed = false;
-					mousePosX = touch.position.x;
+					dragStartX = touch.position.x;
 					break;
 				
 				case TouchPhase.Moved:
 					if (!dragPerformed) {
-						float offset = touch.position.x - mousePosX;
+						float offset = touch.position.x - dragStartX;
 						ScrollLogic(offset);
 					}
 					break;

@@ -47,21 +47,21 @@ public class EZScreenDeviceFix : MonoBehaviour
 
       if (settings != null)
       {
-         var screen = GetComponent<EZScreenPlacement>();
-         if (screen && !useDefaultInsteadOfEzScreen)
+         var placement = GetComponent<EZScreenPlacement>();
+         if (placement && !useDefaultInsteadOfEzScreen)
          {
             // A value of 0 means keep the current coordinate, so 0 cannot itself be set as a
             // position.
             if (settings.x != 0.0f)
             {
-               screen.screenPos.x = settings.x;
+               placement.screenPos.x = settings.x;
             }
             if (settings.y != 0.0f)
             {
-               screen.screenPos.y = settings.y;
+               placement.screenPos.y = settings.y;
             }
 
-            screen.PositionOnScreen();
+            placement.PositionOnScreen();
          }
          else if (useDefaultInsteadOfEzScreen)
          {

@@ -14,7 +14,7 @@ public class FPSDisplay : MonoBehaviour
     {
         // The result includes this instance, so a count above one means an earlier copy already
         // persists.
-        System.Object[] copies = FindObjectsOfType(typeof(FPSDisplay)) as FPSDisplay[];
+        FPSDisplay[] copies = FindObjectsOfType(typeof(FPSDisplay)) as FPSDisplay[];
         if (copies.Length > 1)
         {
             DestroyObject(gameObject);

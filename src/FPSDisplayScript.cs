@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class FPSDisplayScript : MonoBehaviour {
 	
-	float timeA;
+	float intervalStart;
 	
 	public int fps;
 	
@@ -13,19 +13,19 @@ public class FPSDisplayScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		timeA = Time.time;
+		intervalStart = Time.time;
         DontDestroyOnLoad(this);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		if(Time.time - timeA <= 1){
+		if(Time.time - intervalStart <= 1){
 			fps++;
 		}
 		else{
 			// The +1 counts the frame that crossed the one-second boundary.
 			lastFPS = fps + 1;
-			timeA = Time.time;
+			intervalStart = Time.time;
 			fps = 0;
 		}
 	}

@@ -100,11 +100,11 @@ public class FlowerLevelMenu : MonoBehaviour {
 			UIButton uiButton = ptr.targetObj as UIButton;
 			// Item component sits two levels above the button.
 			FlowerLevelItem item = uiButton.transform.parent.parent.GetComponent<FlowerLevelItem>();
-			int value = item.GetLevelId();
-			if (TicketVO.IsTicketUnlocked(value)) {
+			int levelId = item.GetLevelId();
+			if (TicketVO.IsTicketUnlocked(levelId)) {
 				GameSave.Instance.SetCurrentLevel((LevelVO)null);
 				PersistantGameData.Instance.SetValue(MenuController.InitialPanelKey, MenuController.FlowerParkPanelName);
-				PersistantGameData.Instance.SetValue(Loading.loadingKey, "funpark_" + value);
+				PersistantGameData.Instance.SetValue(Loading.loadingKey, "funpark_" + levelId);
 				// Loading scene reads the funpark key set just above, so the values must be stored
 				// first.
 				Application.LoadLevelAdditive("Loading");

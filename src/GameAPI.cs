@@ -24,37 +24,37 @@ public class GameAPI : MonoBehaviour {
 				DontDestroyOnLoad(gameObject);
 				// Facebook
 				{
-					GameObject fbMan = new GameObject("FacebookManager");
-					fbMan.AddComponent<FacebookManager>();
-					fbMan.transform.parent = gameObject.transform;
+					GameObject managerObject = new GameObject("FacebookManager");
+					managerObject.AddComponent<FacebookManager>();
+					managerObject.transform.parent = gameObject.transform;
 				}
 					
 					// Facebook android
 				{
-					GameObject fbMan = new GameObject("FacebookAndroidManager");
-					fbMan.AddComponent<FacebookAndroidManager>();
-					fbMan.transform.parent = gameObject.transform;
+					GameObject managerObject = new GameObject("FacebookAndroidManager");
+					managerObject.AddComponent<FacebookAndroidManager>();
+					managerObject.transform.parent = gameObject.transform;
 				}
 					
 					// Etcetera android & ios
 				{
-					GameObject fbMan = new GameObject("EtceteraAndroidManager");
-					fbMan.AddComponent<EtceteraAndroidManager>();
-					fbMan.transform.parent = gameObject.transform;
+					GameObject managerObject = new GameObject("EtceteraAndroidManager");
+					managerObject.AddComponent<EtceteraAndroidManager>();
+					managerObject.transform.parent = gameObject.transform;
 				}
 					
 					// IAB android & ios
 				{
-					GameObject fbMan = new GameObject("StoreKitAndroidManager");
-					fbMan.AddComponent<IABAndroidManager>();
-					fbMan.transform.parent = gameObject.transform;
+					GameObject managerObject = new GameObject("StoreKitAndroidManager");
+					managerObject.AddComponent<IABAndroidManager>();
+					managerObject.transform.parent = gameObject.transform;
 				}
 					
 					// Twitter android
 				{
-					GameObject fbMan = new GameObject("TwitterAndroidManager");
-					fbMan.AddComponent<TwitterAndroidManager>();
-					fbMan.transform.parent = gameObject.transform;
+					GameObject managerObject = new GameObject("TwitterAndroidManager");
+					managerObject.AddComponent<TwitterAndroidManager>();
+					managerObject.transform.parent = gameObject.transform;
 					// force logout
 					if(TwitterAndroid.isLoggedIn()) { 
 						TwitterAndroid.logout();

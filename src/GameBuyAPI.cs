@@ -30,11 +30,11 @@ public class GameBuyAPI : MonoBehaviour
         get{
             if (_instance == null)
             {
-				GameObject Utils = new GameObject("GameBuyAPI");
-				_instance = Utils.AddComponent<GameBuyAPI>();
+				GameObject apiObject = new GameObject("GameBuyAPI");
+				_instance = apiObject.AddComponent<GameBuyAPI>();
 				
-				Utils.name = "GameBuyAPI";
-				DontDestroyOnLoad(Utils);
+				apiObject.name = "GameBuyAPI";
+				DontDestroyOnLoad(apiObject);
             }
             return _instance;
         }

@@ -53,11 +53,11 @@ public class GameSave : MonoBehaviour {
 		{
 			if (_instance == null)
             {
-                GameObject p_object = new GameObject("GAME_SAVE");
-                _instance = p_object.AddComponent<GameSave>();
+                GameObject saveObject = new GameObject("GAME_SAVE");
+                _instance = saveObject.AddComponent<GameSave>();
                 _instance.LoadData();
                 _instance.SetDefaultWorldAndLevel();
-                DontDestroyOnLoad(p_object);
+                DontDestroyOnLoad(saveObject);
             }
 			
 			return _instance;
@@ -293,11 +293,11 @@ public class GameSave : MonoBehaviour {
 		}
 	}
 
-	public WorldVO GetWorld(string id)
+	public WorldVO GetWorld(string worldName)
     {
 		for (int i = 0; i < worlds.Count; i ++)
 		{
-			if (worlds[i].Name == id)
+			if (worlds[i].Name == worldName)
             {
 				return worlds[i];
 			}

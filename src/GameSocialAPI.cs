@@ -16,11 +16,11 @@ public class GameSocialAPI : MonoBehaviour
 		get{
 			if (_instance == null)
 			{
-				GameObject Utils = new GameObject("GameSocialAPI");
-				_instance = Utils.AddComponent<GameSocialAPI>();
+				GameObject apiObject = new GameObject("GameSocialAPI");
+				_instance = apiObject.AddComponent<GameSocialAPI>();
 				
-				Utils.name = "GameSocialAPI";
-				DontDestroyOnLoad(Utils);
+				apiObject.name = "GameSocialAPI";
+				DontDestroyOnLoad(apiObject);
 			}
 			return _instance;
 		}

@@ -14,27 +14,27 @@ public static class LevelFileParser {
 		//Fetch files
 		TextAsset settingsText = Resources.Load("Settings/settings") as TextAsset;
 		
-		using(MemoryStream settingsReader = new MemoryStream(settingsText.bytes))
+		using(MemoryStream settingsStream = new MemoryStream(settingsText.bytes))
 		{
-			using (StreamReader tr = new StreamReader(settingsReader)) {
+			using (StreamReader reader = new StreamReader(settingsStream)) {
 				
 				//Fetch levels
-				while(tr.ReadLine() == "START_LEVEL")
+				while(reader.ReadLine() == "START_LEVEL")
 				{
 					// This line only selects the record kind. It is consumed here, so Parse reads
 					// from the line after it.
-					string nextLine = tr.ReadLine();
+					string nextLine = reader.ReadLine();
 					
 					if(nextLine.ToLower().Contains("funpark"))
 					{
 						FunParkLevelSetting level = new FunParkLevelSetting();
-						level.Parse(tr);
+						level.Parse(reader);
 						funParkSettings.Add(level);
 					}
 					else
 					{
 						LevelSetting level = new LevelSetting();
-						level.Parse(tr);
+						level.Parse(reader);
 					                                     
 						//Add to dictionary
 						if(!settings.ContainsKey(level.WorldName))
@@ -49,9 +49,9 @@ public static class LevelFileParser {
 		}
 		
 		//Sort lists on ascending numeric id
-		foreach (List<LevelSetting> settingsArr in settings.Values)
+		foreach (List<LevelSetting> worldSettings in settings.Values)
 		{
-			settingsArr.Sort(new LevelSettingSorter());
+			worldSettings.Sort(new LevelSettingSorter());
 		}
 	}
 }

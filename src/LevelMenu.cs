@@ -91,17 +91,17 @@ public class LevelMenu : MonoBehaviour {
 				LevelMenuItem newItemController = newItem.GetComponent<LevelMenuItem>();
 				newItemController.SetData(data);
 				
-				UIButton editorButton = newItemController.unlockedObject.GetComponent<UIButton>();
-				editorButton.soundOnClick = onClickSound;
-				editorButton.AddInputDelegate(OnInput);
+				UIButton unlockedButton = newItemController.unlockedObject.GetComponent<UIButton>();
+				unlockedButton.soundOnClick = onClickSound;
+				unlockedButton.AddInputDelegate(OnInput);
 				
-				UIButton editorLockedButton = newItemController.lockedObject.GetComponent<UIButton>();
-				editorLockedButton.AddInputDelegate(OnInput);
+				UIButton lockedButton = newItemController.lockedObject.GetComponent<UIButton>();
+				lockedButton.AddInputDelegate(OnInput);
 				
 				// Jitter of up to 0.02 per axis so items look hand-placed.
 				Vector3 randomPos = posList[posCounter] + new Vector3(UnityEngine.Random.Range(-0.02f, 0.02f), UnityEngine.Random.Range(-0.02f, 0.02f), 0);
 				// Slot positions scale by button width, so spacing follows button size.
-				newItem.transform.localPosition = randomPos * editorButton.width * 0.8f;
+				newItem.transform.localPosition = randomPos * unlockedButton.width * 0.8f;
 				itemCounter++;
 				posCounter++;
 			}

@@ -33,9 +33,9 @@ public class Loading : MonoBehaviour {
 				listText.Add(text);
 			}				
 			
-			foreach (EZScreenPlacement spr in GetComponentsInChildren<EZScreenPlacement>()) {
-				spr.renderCamera = hudCam;
-				listScreen.Add(spr);
+			foreach (EZScreenPlacement placement in GetComponentsInChildren<EZScreenPlacement>()) {
+				placement.renderCamera = hudCam;
+				listScreen.Add(placement);
 			}				
 			
 			foreach (SimpleSprite spr in GetComponentsInChildren<SimpleSprite>()) {
@@ -77,18 +77,18 @@ public class Loading : MonoBehaviour {
 			// The render camera is set again every frame, keeping the loading texts and sprites on
 			// the HUD camera.
 			if(listText.Count>0){
-				foreach (SpriteText a in listText) {
-					a.RenderCamera=hudCam;
+				foreach (SpriteText text in listText) {
+					text.RenderCamera=hudCam;
 				}	
 			}
 			if(listScreen.Count>0){
-				foreach (EZScreenPlacement a in listScreen){
-					a.RenderCamera=hudCam;
+				foreach (EZScreenPlacement placement in listScreen){
+					placement.RenderCamera=hudCam;
 				}					
 			}
 			if(listSprite.Count>0){
-				foreach (SimpleSprite a in listSprite){
-					a.RenderCamera=hudCam;
+				foreach (SimpleSprite sprite in listSprite){
+					sprite.RenderCamera=hudCam;
 				}					
 			}				
 		}

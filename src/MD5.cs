@@ -10,18 +10,16 @@ public class MD5 : ScriptableObject
         MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
 
         //compute hash from the bytes of text
-        byte[] b = System.Text.Encoding.UTF8.GetBytes(input);
-        b = md5.ComputeHash(b);
+        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(input);
+        bytes = md5.ComputeHash(bytes);
         StringBuilder sb = new StringBuilder();
  
         // Each byte becomes two hex digits, so the 16-byte hash gives 32 characters.
-        foreach (byte anS in b)
+        foreach (byte hashByte in bytes)
         {
-            sb.Append(anS.ToString("x2").ToLower());
+            sb.Append(hashByte.ToString("x2").ToLower());
         }
-        string hash = sb.ToString();
-
-        return hash;
+        return sb.ToString();
     }
 
     /// <summary>

@@ -80,10 +80,10 @@ public class MainMenuAnimator : MonoBehaviour
 	{
 		yield return new WaitForSeconds(logoAnimDelay);
 		
-		PackedSprite[] cs = go.GetComponentsInChildren<PackedSprite>();
-		for (int i = 0; i < cs.Length; ++i)
+		PackedSprite[] sprites = go.GetComponentsInChildren<PackedSprite>();
+		for (int i = 0; i < sprites.Length; ++i)
 		{
-			cs[i].Hide(false);
+			sprites[i].Hide(false);
 		}
 		
 		Renderer[] renderers = go.GetComponentsInChildren<Renderer>();

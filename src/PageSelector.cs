@@ -45,9 +45,9 @@ public class PageSelector : MonoBehaviour
 	
 	/// <summary>
 	/// One page or none disables touch scrolling and centres the list; otherwise it jumps straight
-	/// to page cp.
+	/// to page startPage.
 	/// </summary>
-	public void SetupControl(int cp, IPageable pageable)
+	public void SetupControl(int startPage, IPageable pageable)
 	{
 		_pageable = pageable;
 		
@@ -60,7 +60,7 @@ public class PageSelector : MonoBehaviour
 		}
 		else
 		{
-			scrollList.ScrollToItem(cp, 0f);
+			scrollList.ScrollToItem(startPage, 0f);
 		}
 	}
 	
@@ -68,7 +68,7 @@ public class PageSelector : MonoBehaviour
 	/// Rebuilds the list; prefabs are instantiated by the list while scene objects are added as
 	/// they are.
 	/// </summary>
-	public void SetupControl(int cp, GameObject[] items, bool prefabs, IPageable pageable)
+	public void SetupControl(int startPage, GameObject[] items, bool prefabs, IPageable pageable)
 	{
 		_pageable = pageable;
 		
@@ -95,7 +95,7 @@ public class PageSelector : MonoBehaviour
 		}
 		else
 		{
-			scrollList.ScrollToItem(cp, 0f);
+			scrollList.ScrollToItem(startPage, 0f);
 		}
 	}
 	

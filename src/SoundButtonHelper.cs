@@ -48,9 +48,9 @@ public class SoundButtonHelper : MonoBehaviour
 	private void UpdateGraphics()
 	{
 		//Toggle the graphics
-		bool soundDisabled = CurrentVolume >= 0.9f;
-		buttonOn.SetActiveRecursively(soundDisabled);
-		buttonOff.SetActiveRecursively(!soundDisabled);
+		bool soundEnabled = CurrentVolume >= 0.9f;
+		buttonOn.SetActiveRecursively(soundEnabled);
+		buttonOff.SetActiveRecursively(!soundEnabled);
 	}
 	
 }

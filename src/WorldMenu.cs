@@ -212,15 +212,15 @@ public class WorldMenu : MonoBehaviour, IPageable
 				item.AddInputDelegate(OnInput);
 			}
 
-			UIListButton button2 = listObj.gameObject.GetComponent<UIListButton>();
+			UIListButton listButton = listObj.gameObject.GetComponent<UIListButton>();
 
-			if (button2 == null)
+			if (listButton == null)
 			{
 				continue;
 			}
 			
-			button2.AddInputDelegate(OnInput);
-			button2.soundOnClick = onClickSound;
+			listButton.AddInputDelegate(OnInput);
+			listButton.soundOnClick = onClickSound;
 			
 			WorldMenuItem itemData = listObj.gameObject.GetComponent<WorldMenuItem>();
 

@@ -83,13 +83,13 @@ public class WorldMenuItem : MonoBehaviour
 		else
 		{
          listOfitems = worldStateButtons.Find(i => i.state == WorldState.Locked); 
-         MenuController testMenuController = FindObjectOfType(typeof(MenuController)) as MenuController;
+         MenuController menuController = FindObjectOfType(typeof(MenuController)) as MenuController;
          // Buy buttons on locked worlds call into MenuController, found by searching the scene.
          foreach (var button in GetComponentsInChildren<UIButton>())
          {
             if (button.name.Contains("Buy"))
             {
-               button.scriptWithMethodToInvoke = testMenuController;  
+               button.scriptWithMethodToInvoke = menuController;  
             }
             
          }
