@@ -4,8 +4,7 @@ using UnityEngine;
 public class GlobalVO {
 
 	public static bool WatchedVideo(string world){
-		bool watched = true;
-		return watched;
+		return true;
 	}
 	
 	public static void SetWatchedVideo(string world, bool watched){

@@ -25,7 +25,7 @@ public class HudScene : MonoBehaviour {
             EZCameraSettings ezCamera = UIManager.instance.uiCameras[1];
             // Adds the "hud" layer to the camera at index 1. This assumes AddCamera placed it
             // there.
-            ezCamera.mask |= 1 << (LayerMask.NameToLayer("hud") & 31);
+            ezCamera.mask |= 1 << LayerMask.NameToLayer("hud");
             
             DestroyImmediate(hudManager);
         }

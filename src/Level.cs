@@ -70,7 +70,7 @@ public class Level : MonoBehaviour
 			yield return null;
 		}
 		
-        CameraBounds bounds = GetComponentInChildren<CameraBounds>() as CameraBounds;
+        CameraBounds bounds = GetComponentInChildren<CameraBounds>();
         CameraMover mover = FindObjectOfType(typeof(CameraMover)) as CameraMover;
         
         if (mover == null)
@@ -129,8 +129,7 @@ public class Level : MonoBehaviour
             var smoothFollow = mainCamera.gameObject.AddComponent<SmoothFollow>();
             onRoundDone += smoothFollow.OnRoundDone;
             
-            var cameraZoom = GetComponent<FlowerManager>();
-            return new FunParkRoundController(onRoundDone, cameraZoom, pebbles);
+            return new FunParkRoundController(onRoundDone, flowerManager, pebbles);
         }
         
         winCondition = new NoWinCondition();

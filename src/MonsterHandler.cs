@@ -41,9 +41,7 @@ public class MonsterHandler : MonoBehaviour
 			yield return null;
 		}
 		
-		var monsters = FindSceneObjectsOfType(typeof(Monster)) as Monster[];
-		
-		SetMonsters(monsters);
+		SetMonsters(FindSceneObjectsOfType(typeof(Monster)) as Monster[]);
 		
         SetupTickets();
 	}

@@ -32,7 +32,7 @@ public class PageSelector : MonoBehaviour
 	{
 		// Fixed z of -10 places the menu in front of the scene content.
 		transform.position = new Vector3(transform.position.x, transform.position.y, -10f);
-        defaultPositionForButton = new Vector3(Camera.mainCamera.transform.position.x, Camera.mainCamera.transform.position.y + (-0.4f), transform.position.z);
+        defaultPositionForButton = new Vector3(Camera.mainCamera.transform.position.x, Camera.mainCamera.transform.position.y - 0.4f, transform.position.z);
 		
 		scrollList.AddItemSnappedDelegate(ItemSnapped);
 

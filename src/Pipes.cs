@@ -30,9 +30,8 @@ public class Pipes : MonoBehaviour {
 			{
 				// The exit tube ignores collisions with the pebble for one second.
 				tube.IgnoreItem(item.gameObject);
-				item.position = new Vector3(tube.transform.position.x, tube.transform.position.y, item.transform.position.z);
-				var vel = item.rigidbody.velocity.magnitude * tube.transform.up;
-				item.rigidbody.velocity = vel;
+				item.position = new Vector3(tube.transform.position.x, tube.transform.position.y, item.position.z);
+				item.rigidbody.velocity = item.rigidbody.velocity.magnitude * tube.transform.up;
 				if(soundEnabled)
 				{
 					audio.Play();

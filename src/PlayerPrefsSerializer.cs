@@ -31,7 +31,6 @@ public class PlayerPrefsSerializer {
         
         string gameDataSerialized = PlayerPrefs.GetString(prefKey);
         MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(gameDataSerialized));
-        T obj = (T) bf.Deserialize(memoryStream);
-        return obj;
+        return (T) bf.Deserialize(memoryStream);
     }
 }

@@ -97,7 +97,7 @@ public class ScoreManager : MonoBehaviour{
 			if(_instance == null){
 				GameObject gameObject = new GameObject("ScoreManager");
 				// Kept across scene loads, so the score carries over until it is reset.
-				DontDestroyOnLoad(gameObject.gameObject);
+				DontDestroyOnLoad(gameObject);
 				_instance = gameObject.AddComponent<ScoreManager>();
 			}
 			return _instance;

@@ -82,13 +82,11 @@ public class Splash : MonoBehaviour {
 		
 		if (!DefaultLanguageSetFromPreviousSession)
 		{
-			string checkLanguage = string.Empty;
-			
 			// Same as default i.e. "en"
 			string language = "en";
 			// The system language name is lowercased before matching, so "German" becomes
 			// "german". Any unlisted language keeps "en".
-			switch ( checkLanguage = Application.systemLanguage.ToString().ToLower() )
+			switch ( Application.systemLanguage.ToString().ToLower() )
 			{
 				case "german"		: 
 				case "de" 			: language = "de"; break;

@@ -37,7 +37,7 @@ public class StateMachine
 
 			// If newState is already on the stack, it is removed without OnExit and then
 			// re-entered through PushState.
-			if( (object)tmpState == (object)newState )
+			if( tmpState == newState )
 				continue;
 
 			if (tmpState != null)

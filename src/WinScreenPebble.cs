@@ -60,8 +60,7 @@ public class WinScreenPebble : MonoBehaviour
 				packedSprite.DoAnim("Win");
 			}
 
-			PackedSprite sprite = GetComponent<PackedSprite>();
-			sprite.Hide(false);
+			packedSprite.Hide(false);
 		}
 	}
 }

@@ -268,8 +268,7 @@ public class WorldMenu : MonoBehaviour, IPageable
 		menu.panelManager.BringIn(MenuController.FlowerParkPanelName);
 		
 		UIManager ui = FindObjectOfType(typeof(UIManager)) as UIManager;
-		AudioSource a = ui.GetComponent<AudioSource>();
-		a.Play();
+		ui.GetComponent<AudioSource>().Play();
 	}
 
 	public void BuyUnlockLevels()
