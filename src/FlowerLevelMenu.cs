@@ -118,7 +118,7 @@ public class FlowerLevelMenu : MonoBehaviour {
 	void Update() {
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
         {
-        	uiPanelManager.BringIn("World");
+        	uiPanelManager.BringIn(MenuController.SelectWorldPanelName);
 		}
 	}
 }

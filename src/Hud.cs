@@ -27,7 +27,7 @@ public class HUD : MonoBehaviour
 
         // "INGAME_PAUSE" is stored as the string "0" or "1" in PersistantGameData for other
         // scripts to read.
-        PersistantGameData.Instance.SetValue("INGAME_PAUSE", "0");
+        PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "0");
     }
 	
     void Start() {
@@ -73,7 +73,7 @@ public class HUD : MonoBehaviour
 		// Time scale 0 freezes physics and scaled time; coroutines on WaitForEndOfFrame still run.
 		Time.timeScale = 0;
 
-        PersistantGameData.Instance.SetValue("INGAME_PAUSE", "1");
+        PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "1");
 	}
 
 	public void OnContinue()
@@ -84,7 +84,7 @@ public class HUD : MonoBehaviour
 		
 		Time.timeScale = 1;
 
-        PersistantGameData.Instance.SetValue("INGAME_PAUSE", "0");
+        PersistantGameData.Instance.SetValue(PersistantGameData.INGAME_PAUSE, "0");
 	}
 	
     public void OnNextLevel()

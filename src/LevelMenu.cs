@@ -194,7 +194,7 @@ public class LevelMenu : MonoBehaviour {
 	void Update() {
         if (Input.GetKeyDown(KeyCode.Escape) || Input.GetKeyDown(KeyCode.Menu))
         {
-        	uiPanelManager.BringIn("World");
+        	uiPanelManager.BringIn(MenuController.SelectWorldPanelName);
 		}
 		
 	}

@@ -39,7 +39,7 @@ public class ProjectileCluster : Projectile {
 	void OnButtonPressed()
 	{
 		// Taps are ignored while paused or before this cluster is launched.
-		if( PersistantGameData.Instance.IsValueSet("INGAME_PAUSE", "1") || !isUsed )
+		if( PersistantGameData.Instance.IsValueSet(PersistantGameData.INGAME_PAUSE, "1") || !isUsed )
 			return;
 		
 		Camera.main.GetComponent<CameraShake>().ShakeClusterCollision();

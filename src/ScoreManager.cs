@@ -54,15 +54,13 @@ public class ScoreManager : MonoBehaviour{
 	/// <returns>The by monster type.</returns>
 	/// <param name="type">Type.</param>
 	public static PointType GetPointByMonsterType(MonsterType type) {
-		// Normal monsters map to PebbleLeft; this gives 5000, the same amount as NormalMonsterDie.
-		// Every other type falls through to PrinceMonsterDie.
 		switch (type) {
 		case MonsterType.Normal: 
-			return PointType.PebbleLeft;
+			return PointType.NormalMonsterDie;
 		case MonsterType.Prince:
 			return PointType.PrinceMonsterDie;
 		}
-		return PointType.PrinceMonsterDie;
+		return PointType.KingMonsterDie;
 	}
 	#endregion
 

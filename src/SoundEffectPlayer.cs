@@ -18,7 +18,7 @@ public class SoundEffectPlayer : MonoBehaviour {
 	/// Channel entries are created for enum values 0 to 22. Any higher channel throws in
 	/// PlayWithCooldown unless SetChannelMuted has added it.
 	/// </summary>
-	const int ChannelCount = 23;
+	const int ChannelCount = (int)SoundEffectChannels.Count;
 	
 	Dictionary<SoundEffectChannels, PlayChannel> _channels = new Dictionary<SoundEffectChannels, PlayChannel>();
 

@@ -103,7 +103,7 @@ public class SpeedFlower : MonoBehaviour {
 	void OnButtonPressed()
 	{
 	    // Presses are ignored while the game is paused.
-	    if(PersistantGameData.Instance.IsValueSet("INGAME_PAUSE", "1"))
+	    if(PersistantGameData.Instance.IsValueSet(PersistantGameData.INGAME_PAUSE, "1"))
 	    {
 	        return;
 	    }

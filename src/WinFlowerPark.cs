@@ -37,7 +37,7 @@ public class WinFlowerPark : MonoBehaviour, IState {
 			TicketVO.UpdateScore(levelIndex, ScoreManager.Instance.Score, flowers.numPickedUp, flowers.numSpecialPickedUp);
 			
 			// The world total is reported after this level has been updated.
-			GameAPI.Instance.SaveWorldScore("Funpark", TicketVO.ScoreTotal());
+			GameAPI.Instance.SaveWorldScore(WorldName.Funpark.ToString(), TicketVO.ScoreTotal());
 			
 			string path = Application.platform + "/" + Localization.CurrentLanguage + "/Play/" + Application.loadedLevelName;
 			string category = "ingame";

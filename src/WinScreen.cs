@@ -173,12 +173,12 @@ public class WinScreen : MonoBehaviour
 
 				// Collecting all gives a 20000 bonus, shown here. Score ticking then starts from
 				// it.
-				scoreText.Text = ValueFormatter.formatScore(20000);
+				scoreText.Text = ValueFormatter.formatScore((int)ScoreManager.PointType.MedalOfHonor);
 				iTween.ScaleFrom(scoreText.gameObject, scoreText.gameObject.transform.localScale * 2f, 1.5f);
 			}
 		}
 		
-		StartCoroutine(ScoreTicking((isAll && !flowerPark) ? 20000 : 0, newScore, isNewHighscore));
+		StartCoroutine(ScoreTicking((isAll && !flowerPark) ? (int)ScoreManager.PointType.MedalOfHonor : 0, newScore, isNewHighscore));
 	}
 	
 	private IEnumerator ScoreTicking(int startScore, int goalScore, bool isHighscore)

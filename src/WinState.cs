@@ -43,7 +43,7 @@ public class WinState : MonoBehaviour, IState {
 		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk,false);
 		// The saved score adds 5000 per remaining pebble at once, matching the later popups, which
 		// add to ScoreManager only after a delay.
-		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * 5000;
+		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * (int)ScoreManager.PointType.PebbleLeft;
 		int old = GameSave.Instance.SelectedLevel.Score;
 		// Medal of Honor requires kills at least equal to the level enemy count, and adds 20000.
 		bool allKilled = monsterHandler.levelState.TotalNumberOfMonstersKilled >= GameSave.Instance.SelectedLevel.NumberOfEnemies;

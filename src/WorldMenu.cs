@@ -382,7 +382,7 @@ public class WorldMenu : MonoBehaviour, IPageable
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            uiPanelManager.BringIn("Start");
+            uiPanelManager.BringIn(MenuController.StartPanelName);
         }
     }
 }
