@@ -46,27 +46,26 @@ public static class MessageService
 			element.audio.volume = (enabled ? 1.0f : 0.0f);
 		}
 
-		// The same enabled flag is passed straight to SetChannelMuted for every channel; these
-		// calls are not inverted.
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterLaugh,enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk,enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleTalk,enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.StartRolling, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleCollision, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.StartRolling, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.PebbleCollision_OtherPebble, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.ProjectileBreak, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.AttachmentBlowOff, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Explosion, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.LaunchSound, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.DescendSound,enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.BoingSound, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.TaftSound, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.SpeedFlowerBoostSound, enabled); // speed boost
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Pickup, enabled);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterKilled, enabled); // monster death
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Explosion, enabled); // explosion
+		// The same enabled flag is passed straight to SetChannelEnabled for every channel.
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.MonsterLaugh,enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.MonsterTalk,enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.PebbleTalk,enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.StartRolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.PebbleCollision, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.StartRolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.Rolling, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.PebbleCollision_OtherPebble, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.ProjectileBreak, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.AttachmentBlowOff, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.Explosion, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.LaunchSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.DescendSound,enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.BoingSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.TaftSound, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.SpeedFlowerBoostSound, enabled); // speed boost
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.Pickup, enabled);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.MonsterKilled, enabled); // monster death
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.Explosion, enabled); // explosion
 
 		// Mute emitters
 		foreach(SpeedFlower element in UnityEngine.Object.FindSceneObjectsOfType(typeof(SpeedFlower)) as SpeedFlower[]){

@@ -16,7 +16,7 @@ public class SoundEffectPlayer : MonoBehaviour {
 	
 	/// <summary>
 	/// Channel entries are created for enum values 0 to 22. Any higher channel throws in
-	/// PlayWithCooldown unless SetChannelMuted has added it.
+	/// PlayWithCooldown unless SetChannelEnabled has added it.
 	/// </summary>
 	const int ChannelCount = (int)SoundEffectChannels.Count;
 	
@@ -85,7 +85,7 @@ public class SoundEffectPlayer : MonoBehaviour {
 		}
 	}
 	
-	public void SetChannelMuted(SoundEffectChannels channel, bool enabled)
+	public void SetChannelEnabled(SoundEffectChannels channel, bool enabled)
 	{
 		
 		if (!_channels.ContainsKey(channel))

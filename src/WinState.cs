@@ -39,8 +39,8 @@ public class WinState : MonoBehaviour, IState {
 		SoundEffectPlayer.Instance.PlayWithCooldown(0.1f, 
 			PrefabManager.Instance.pebbleSounds.happy.GetRandom(),
 			SoundEffectChannels.PebbleCelebrate);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterLaugh,false);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.MonsterTalk,false);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.MonsterLaugh,false);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.MonsterTalk,false);
 		// The saved score adds 5000 per remaining pebble at once, matching the later popups, which
 		// add to ScoreManager only after a delay.
 		monsterHandler.levelState.Score = ScoreManager.Instance.Score + pebblesLeft * (int)ScoreManager.PointType.PebbleLeft;

@@ -69,11 +69,11 @@ public class GameRulesTests : LevelTest
 	{
 		AudioClip clip = Parts.Clip("Rumble");
 		SoundEffectPlayer.Instance.PlayWithCooldown(1f, clip, SoundEffectChannels.Rolling);
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, false);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.Rolling, false);
 		Run("wait 1.5");
 		SoundEffectPlayer.Instance.PlayWithCooldown(1f, clip, SoundEffectChannels.Rolling);
 		Assert.Single(EngineHost.Log, l => l == "[audio] Rumble");
-		SoundEffectPlayer.Instance.SetChannelMuted(SoundEffectChannels.Rolling, true);
+		SoundEffectPlayer.Instance.SetChannelEnabled(SoundEffectChannels.Rolling, true);
 		SoundEffectPlayer.Instance.PlayWithCooldown(1f, clip, SoundEffectChannels.Rolling);
 		Assert.Equal(2, EngineHost.Log.FindAll(l => l == "[audio] Rumble").Count);
 	}
