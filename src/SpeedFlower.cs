@@ -34,7 +34,7 @@ public class SpeedFlower : MonoBehaviour {
 	private float interval = 1.5f;
 	private float intervalInternal;
 	
-	private const float minInterval = 0.1f;
+	private const float restartModifier = 0.1f;
 	public Vector3 direction = Vector3.up;
 	
 	public TemplateDelegate<SpeedFlower> onStart;
@@ -115,9 +115,9 @@ public class SpeedFlower : MonoBehaviour {
         
         // isActive is always true at this point, so any level above 0.1 is dropped to 0.1 before
         // it ramps again.
-        if(isActive && currentModifier > minInterval)
+        if(isActive && currentModifier > restartModifier)
         {
-            currentModifier = minInterval;
+            currentModifier = restartModifier;
         }
         
         SetAudioEnabled(true);
