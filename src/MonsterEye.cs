@@ -1,27 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// A monster's eye. StartExtraAnimation plays its extra animation (the laugh on the loss screen)
-/// on its PackedSprite.
+/// A monster's eye; its extra animation is the laugh on the loss screen.
 /// </summary>
-[RequireComponent(typeof(PackedSprite))]
-public class MonsterEye : MonoBehaviour
+public class MonsterEye : MonsterFacePart
 {
-	public string extraAnimation = "Laugh";
-	
-	/// <summary>
-	/// With restart the animation starts over even while it plays; otherwise a playing one goes on.
-	/// </summary>
-	public void StartExtraAnimation(bool restart)
-	{
-		PackedSprite sprite = GetComponent<PackedSprite>();
-		if (restart)
-		{
-			sprite.PlayAnim(extraAnimation);
-		}
-		else
-		{
-			sprite.DoAnim(extraAnimation);
-		}
-	}
 }
